@@ -96,7 +96,7 @@ public sealed class SettingsForm : Form
 		SharedState.Comment = PresetsTextBox.Text;
 		SharedState.IsHidden = LoadTextureFileCheckBox.Checked;
 		SharedState.IsReadOnly = UseMorphologicCoefficientsCheckBox.Checked;
-		((MainForm2)Owner).SaveSettings();
+		if (Owner is display_analyser.frmMain) ((display_analyser.frmMain)Owner).ProgramConfigSave(); else ((MainForm2)Owner).SaveSettings();
 		Close();
 	}
 

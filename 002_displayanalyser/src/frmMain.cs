@@ -24,7 +24,7 @@ namespace display_analyser
         private Object[,] GridData;
         private bool[,] Grid_ErrorFlag;
         private bool fCaptureDone;
-        frmSetup SetupForm;
+        SettingsForm SetupForm;
         frmTerminal Terminal;
 
         public frmMain()
@@ -64,22 +64,21 @@ try
             }
             catch
             {
-                // The fallback always uses the Windows-style capitalised names, even on other
-                // platforms.
+                // The fallback uses the same names as the final path below: capitalised on
+                // Windows, lower case elsewhere.
                 Global.AppData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-                if (!Directory.Exists(Path.Combine(Global.AppData, "Altelix")))
+                if (!Directory.Exists(Path.Combine(Global.AppData, Global.isWindows ? "Altelix" : "altelix")))
                 {
-                    Directory.CreateDirectory(Path.Combine(Global.AppData, "Altelix"));
+                    Directory.CreateDirectory(Path.Combine(Global.AppData, Global.isWindows ? "Altelix" : "altelix"));
                 }
-                if (!Directory.Exists(Path.Combine(Global.AppData, "Altelix", "DisplayAnalyser")))
+                if (!Directory.Exists(Path.Combine(Global.AppData, Global.isWindows ? "Altelix" : "altelix", Global.isWindows ? "DisplayAnalyser" : "displayanalyser")))
                 {
-                    Directory.CreateDirectory(Path.Combine(Global.AppData, "Altelix", "DisplayAnalyser"));
+                    Directory.CreateDirectory(Path.Combine(Global.AppData, Global.isWindows ? "Altelix" : "altelix", Global.isWindows ? "DisplayAnalyser" : "displayanalyser"));
                 }
             }
 
             // AppData is set to the base folder first and extended here, so the directory creation
-            // above and the final path must use the same names. On the fallback path, a
-            // non-Windows system gets a lower-case last folder that the catch created in capitals.
+            // above and the final path must use the same names.
             if (Global.isWindows)
             {
                 Global.AppData = Path.Combine(Global.AppData, "Altelix");
@@ -87,7 +86,7 @@ try
             }
             else
             {
-                Global.AppData = Path.Combine(Global.AppData, "Altelix");
+                Global.AppData = Path.Combine(Global.AppData, "altelix");
                 Global.AppData = Path.Combine(Global.AppData, "DisplayAnalyser".ToLower());
             }
 
@@ -212,7 +211,7 @@ try
                 }
                 else if (e.KeyCode == Keys.F12)			// Device configuration
                 {
-                    SetupForm = new frmSetup();
+                    SetupForm = new SettingsForm();
 
                     SetupForm.ShowDialog(this);
                     SetupForm.Dispose();
@@ -947,9 +946,9 @@ try
                 {
                     // The last 3 characters of the channel-status reply are dropped before
                     // display. A reply shorter than 3 characters would throw here.
-                    InfoMessage inf = new InfoMessage(300, "Optical devices", "Please, ensure that Optical adapters and Patch cords are connected to the corresponding channel of the display tester:", response.Substring(0, response.Length - 3));
-                    inf.BackColor = this.BackColor;
-                    inf.Font = this.Font;
+                    MessageDialog inf = new MessageDialog(300, "Optical devices", "Please, ensure that Optical adapters and Patch cords are connected to the corresponding channel of the display tester:", response.Substring(0, response.Length - 3));
+                    inf.SetBackColor(this.BackColor);
+                    inf.SetFont(this.Font);
                     inf.ShowDialog(this);
                 }
 
@@ -1952,7 +1951,7 @@ try
 
         private void btnSettings_Click(object sender, EventArgs e)
         {
-            SetupForm = new frmSetup();
+            SetupForm = new SettingsForm();
 
             SetupForm.ShowDialog(this);
             SetupForm.Dispose();

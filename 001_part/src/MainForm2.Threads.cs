@@ -1,0 +1,27 @@
+using display_analyser;
+
+public sealed partial class MainForm2
+{
+    private sealed partial class WorkerThread
+    {
+        /// <summary>
+        /// Detects the device on the port of SharedState.Items[ThreadIndex], as
+        /// Global.DetectDevice does for its entry.
+        /// </summary>
+        public void gz()
+        {
+            Global.sDevice dev = Global.ProbeDevice(SharedState.Items[ThreadIndex].Key);
+            SharedState.Items[ThreadIndex] = new SharedState.StoredItem { Key = dev.PortName, Owner = dev.HwDescriptor, Version = dev.BaudRate, Path = dev.SN, Description = dev.ResponseFormat, Size = dev.nFib };
+        }
+    }
+
+    private sealed partial class MonitorTickState
+    {
+        public void hf() => Owner.monitorWindow.sw(Output, true);
+    }
+
+    private sealed partial class SerialState
+    {
+        public void hi() => Owner.monitorWindow.sw(Received, true);
+    }
+}

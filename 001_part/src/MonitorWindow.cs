@@ -1,0 +1,12 @@
+/// <summary>
+/// display_analyser.frmTerminal under the names 001_part uses; closing it calls
+/// MainForm2.UncheckMonitor.
+/// </summary>
+public class MonitorWindow : display_analyser.frmTerminal
+{
+    public MonitorWindow(MainForm2 owner) : base(owner.UncheckMonitor)
+    {
+    }
+
+    public void sw(string text, bool newLine) => AddLineToTerminal(text, newLine);
+}

@@ -1,0 +1,9 @@
+// Stand-in for the store of 001_part's hidden strings. It decodes nothing and holds no text:
+// every key gives the empty string, so what the code reads through it stays blank.
+internal static class IntegrityGuard
+{
+    public static string rn(int key)
+    {
+        return string.Empty;
+    }
+}
