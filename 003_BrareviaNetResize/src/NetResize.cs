@@ -20,8 +20,9 @@ namespace Brarevia.NetResize
         private void ResizeDataGridColumns(DataGridView oDataGrid, bool bSuspendLayout, bool bCheckScrollbars)
         {
             // Nothing is done when the grid has no visible columns, so the proportional branch
-            // below never divides by a zero width sum from an empty grid.
-            var loopTo = oDataGrid.Columns.GetColumnCount(DataGridViewElementStates.Visible);
+            // below never divides by a zero width sum from an empty grid. The visible columns are
+            // counted one by one, as Mono's GetColumnCount answers 0 whatever the state.
+            var loopTo = oDataGrid.Columns.Cast<DataGridViewColumn>().Count(c => c.Visible);
             if (loopTo != 0)
             {
                 HScrollBar hScrollBar = null;
@@ -72,7 +73,7 @@ namespace Brarevia.NetResize
                 if (loopTo == 1)
                 {
                     // single
-                    DataGridViewColumn oColumn = oDataGrid.Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+                    DataGridViewColumn oColumn = oDataGrid.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Visible);
                     if (oColumn is object)
                     {
                         oColumn.Width = columnWidthSum;

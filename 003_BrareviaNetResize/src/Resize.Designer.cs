@@ -39,7 +39,9 @@ namespace Brarevia.NetResize
 			[Description("The control and its children is not included in the resize process")]
 			erAll,
 			[Description("The control's children are not included in the resize process")]
-			erChildren
+			erChildren,
+			[Description("The control and its children are included in the resize process")]
+			btInclude
 		}
 		#endregion
 

@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using display_analyser;
 using Xunit;
+using Tests;
 using static DisplayAnalyser.Tests.Analyser;
 
 namespace DisplayAnalyser.Tests

@@ -4,6 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using display_analyser;
 using Xunit;
+using Tests;
 using static DisplayAnalyser.Tests.Analyser;
 
 namespace DisplayAnalyser.Tests
