@@ -134,6 +134,7 @@ namespace DisplayAnalyser.Tests
                     Connect(main);
                     meter.Answering(false);
                     Global.Dev_nAverages = 1;
+                    Global.Config_CaptureTimeout = 500;
                     Func<int, long> wait = range =>
                     {
                         Stopwatch watch = Stopwatch.StartNew();
@@ -144,7 +145,7 @@ namespace DisplayAnalyser.Tests
                     long low = wait(1), auto = wait(0), ultra = wait(5);
                     Assert.InRange(low, 3000, 3900);       // 1500 × 2
                     Assert.InRange(auto, 1500, 2400);      // 1500
-                    Assert.InRange(ultra, 1000, 1400);     // 1500 / 8, raised to the 1000 ms floor
+                    Assert.InRange(ultra, 500, 1000);      // 1500 / 8, raised to the 500 ms floor
                     Assert.Contains("Error: Timeout detected when trying to capture from the LED Analyser!", ui.Seen);
                     meter.Answering(true);
                     Click(main, "btnDisconnect");
