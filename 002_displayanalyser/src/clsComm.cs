@@ -69,6 +69,8 @@ namespace display_analyser
                 if (Port.IsOpen) Port.Close();
                 Port.PortName = PortName;
                 Port.BaudRate = BaudRate;
+                // Mono's ReadExisting waits for data up to ReadTimeout, which is infinite by
+                // default; the replies are polled, so a read must come back at once.
                 Port.ReadTimeout = 50;
                 Port.Open();
                 return (true);
