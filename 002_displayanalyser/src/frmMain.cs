@@ -67,13 +67,15 @@ try
                 // The fallback uses the same names as the final path below: capitalised on
                 // Windows, lower case elsewhere.
                 Global.AppData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-                if (!Directory.Exists(Path.Combine(Global.AppData, Global.isWindows ? "Altelix" : "altelix")))
+                string company = Global.isWindows ? "Altelix" : "altelix";
+                string product = Global.isWindows ? "DisplayAnalyser" : "displayanalyser";
+                if (!Directory.Exists(Path.Combine(Global.AppData, company)))
                 {
-                    Directory.CreateDirectory(Path.Combine(Global.AppData, Global.isWindows ? "Altelix" : "altelix"));
+                    Directory.CreateDirectory(Path.Combine(Global.AppData, company));
                 }
-                if (!Directory.Exists(Path.Combine(Global.AppData, Global.isWindows ? "Altelix" : "altelix", Global.isWindows ? "DisplayAnalyser" : "displayanalyser")))
+                if (!Directory.Exists(Path.Combine(Global.AppData, company, product)))
                 {
-                    Directory.CreateDirectory(Path.Combine(Global.AppData, Global.isWindows ? "Altelix" : "altelix", Global.isWindows ? "DisplayAnalyser" : "displayanalyser"));
+                    Directory.CreateDirectory(Path.Combine(Global.AppData, company, product));
                 }
             }
 
