@@ -31,7 +31,7 @@ public sealed class MainForm : Form
 		// painting left, the LightGray BackColor.
 		if (Enabled == true)
 		{
-			var graphics = CreateGraphics();
+			var graphics = e.Graphics;
 			graphics.Clear(Color.LightGray);
 			var font = new Font(IntegrityGuard.rn(-1820122297), 24, FontStyle.Bold);
 			var brush = new SolidBrush(Color.Gray);
@@ -40,7 +40,6 @@ public sealed class MainForm : Form
 			graphics.DrawString(IntegrityGuard.rn(-1820121285), font, brush, new PointF((ClientRectangle.Width / 2f) - (graphics.MeasureString(IntegrityGuard.rn(-1820121285), font).Width / 2f), (ClientRectangle.Height / 2f) - graphics.MeasureString(IntegrityGuard.rn(-1820121285), font).Height / 2f));
 			font.Dispose();
 			brush.Dispose();
-			graphics.Dispose();
 		}
 	}
 

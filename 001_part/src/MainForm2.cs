@@ -146,15 +146,18 @@ public sealed partial class MainForm2 : Form
         }
         catch
         {
+            // The last folder has the same name as in the final path below: lower case where
+            // IsBusy is false.
             SharedState.Prefix = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+            string folder = SharedState.IsBusy ? "Display_Analyzer" : "Display_Analyzer".ToLower();
             if (!Directory.Exists(Path.Combine(SharedState.Prefix, "SymeRio")))
             {
                 Directory.CreateDirectory(Path.Combine(SharedState.Prefix, "SymeRio"));
             }
 
-            if (!Directory.Exists(Path.Combine(SharedState.Prefix, "SymeRio", "Display_Analyzer")))
+            if (!Directory.Exists(Path.Combine(SharedState.Prefix, "SymeRio", folder)))
             {
-                Directory.CreateDirectory(Path.Combine(SharedState.Prefix, "SymeRio", "Display_Analyzer"));
+                Directory.CreateDirectory(Path.Combine(SharedState.Prefix, "SymeRio", folder));
             }
         }
 
@@ -443,7 +446,11 @@ public sealed partial class MainForm2 : Form
                 return;
             }
 
-            MeasureSegment(ref progressBar, true);
+            if (!MeasureSegment(ref progressBar, true))
+            {
+                return;
+            }
+
             for (int i = 0; i < SharedState.Offset; i++)
             {
                 cellErrors[i, (int)columnIndex["GUID"]] = measurements[i].IsSet || measurements[i].IsActive;
@@ -459,7 +466,11 @@ public sealed partial class MainForm2 : Form
                 return;
             }
 
-            MeasureSegment(ref progressBar, false);
+            if (!MeasureSegment(ref progressBar, false))
+            {
+                return;
+            }
+
             for (int i = 0; i < SharedState.Offset; i++)
             {
                 cellErrors[i, (int)columnIndex["wx-wy"]] = measurements[i].IsSet || measurements[i].IsActive;
@@ -487,7 +498,11 @@ public sealed partial class MainForm2 : Form
             table.Columns["GUID"].Visible = false;
             table.Columns["wx-wy"].Visible = false;
             table.Columns["duv"].Visible = false;
-            MeasureLevel(ref progressBar, lvCombo.SelectedIndex);
+            if (!MeasureLevel(ref progressBar, lvCombo.SelectedIndex))
+            {
+                return;
+            }
+
             for (int i = 0; i < SharedState.Offset; i++)
             {
                 // A point is flagged when its reply reported LV (IsSet) or CA OVERFLOW (IsActive);
@@ -1968,7 +1983,7 @@ public sealed partial class MainForm2 : Form
                     streamWriter.WriteLine("數據#2 (x,y,mu,v')\t#3 (wx,wy)");
                     for (int row = 0; row < table.RowCount; row++)
                     {
-                        streamWriter.WriteLine(SharedState.cp(table.Rows[row].Cells[table.Columns["GUID"].Index].Value.ToString()) + "\t" + SharedState.cp(table.Rows[row].Cells[table.Columns["wx-wy"].Index].Value.ToString()) + "\t" + SharedState.cp(table.Rows[row].Cells[table.Columns["CRev"].Index].Value.ToString()));
+                        streamWriter.WriteLine(SharedState.cp(table.Rows[row].Cells[table.Columns["GUID"].Index].Value.ToString()) + "\t" + SharedState.cp(table.Rows[row].Cells[table.Columns["wx-wy"].Index].Value.ToString()) + "\t" + SharedState.cp(table.Rows[row].Cells[table.Columns["duv"].Index].Value.ToString()));
                     }
 
                     streamWriter.WriteLine("");
@@ -2121,20 +2136,20 @@ public sealed partial class MainForm2 : Form
                 table.Columns["wx-wy"].Visible = false;
                 table.Columns["duv"].Visible = false;
                 line = streamReader.ReadLine();
-                while (!streamReader.EndOfStream)
+                while (line != null)
                 {
                     line = line.Trim();
                     if (section == 0)
                     {
                         string header = line.ToUpper();
-                        if (header == "數據#2 (X,Y,MU,V') ")
+                        if (header == "數據#2 (X,Y,MU,V')")
                         {
                             section = 1;
                             table.Columns["Gamma"].Visible = true;
                             table.Columns["CCT"].Visible = true;
                             row = 0;
                         }
-                        else if (header == "數據#3 (WX,WY) ")
+                        else if (header == "數據#3 (WX,WY)")
                         {
                             section = 2;
                             table.Columns["Mode"].Visible = true;
@@ -2277,9 +2292,22 @@ public sealed partial class MainForm2 : Form
         if (!SharedState.cp(ref SharedState.CurrentSession, "CG276/SET_DEV_LV=" + level, ref reply, 100))
         {
             MessageBox.Show("不能獲得機器數據", "發生訊息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            if (showWatchButton.Checked)
+            {
+                if (SharedState.IsBusy)
+                {
+                    SharedState.CurrentSession.kb(true);
+                }
+                else
+                {
+                    monitorTimer.Enabled = true;
+                }
+            }
+
             SetControlsEnabled(true);
             Enabled = true;
             Cursor = Cursors.Default;
+            KeyPreview = true;
             return;
         }
 

@@ -38,15 +38,16 @@ internal sealed class MessageDialog
 		Graphics g = form.CreateGraphics();
 		g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
 		System.Drawing.Font f = form.Font;
+		var brush = new System.Drawing.SolidBrush(System.Drawing.SystemColors.ControlText);
 		SizeF size = g.MeasureString(message, f, height - 40);
-		g.DrawString(message, f, new System.Drawing.SolidBrush(System.Drawing.SystemColors.ControlText), new RectangleF(20, pos, height - 40, (int)size.Height));
+		g.DrawString(message, f, brush, new RectangleF(20, pos, height - 40, (int)size.Height));
 		// pos is the next free y, with a 10-pixel gap after each block. For example, with height
 		// 400, a 30-high message and a 45-high details block, the details start at 60, the button
 		// at 115, and the client area becomes 400x161.
 		pos += ((int)size.Height) + 10;
 		f = new Font(IntegrityGuard.rn(-1820122886), form.Font.Size, FontStyle.Regular);
 		size = g.MeasureString(details, f, height - 40);
-		g.DrawString(details, f, new System.Drawing.SolidBrush(System.Drawing.SystemColors.ControlText), new RectangleF(20, pos, height - 40, (int)size.Height));
+		g.DrawString(details, f, brush, new RectangleF(20, pos, height - 40, (int)size.Height));
 		pos += ((int)size.Height) + 10;
 		// Setting ClientSize and adding a control cause further paints. The flag makes the button
 		// and size get set only once, and later paints only redraw the text.
@@ -71,6 +72,7 @@ internal sealed class MessageDialog
 		}
 		g.Dispose();
 		f.Dispose();
+		brush.Dispose();
 	}
 
 	/// <summary>
@@ -80,15 +82,17 @@ internal sealed class MessageDialog
 	/// <returns>DialogResult value.</returns>
 	public DialogResult ShowDialog(IWin32Window parent)
 	{
-		// Window chrome is fixed here rather than in the constructor, so it applies to every
-		// display of the form.
+		// Window chrome is fixed here rather than in the constructor. The form is disposed once
+		// the dialog closes, so it is shown once.
 		form.ShowInTaskbar = false;
 		form.MinimizeBox = false;
 		form.MaximizeBox = false;
 		form.ControlBox = false;
 		form.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
 		form.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
-		return form.ShowDialog(parent);
+		DialogResult result = form.ShowDialog(parent);
+		form.Dispose();
+		return result;
 	}
 
 	/// <summary>

@@ -127,6 +127,7 @@ public sealed class SettingsForm : Form
 			}
 			if (dialog.ShowDialog(this) == DialogResult.Cancel)
 			{
+				dialog.Dispose();
 				return string.Empty;
 			}
 			// Only files chosen for opening must already exist; a save target may be new.
@@ -135,6 +136,7 @@ public sealed class SettingsForm : Form
 				if (System.IO.File.Exists(dialog.FileName) == false)
 				{
 					MessageBox.Show(IntegrityGuard.rn(-1820131034) + dialog.FileName + IntegrityGuard.rn(-1820131018), IntegrityGuard.rn(-1820130872), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					dialog.Dispose();
 					return string.Empty;
 				}
 				if (filter.Length > 0)
@@ -146,6 +148,7 @@ public sealed class SettingsForm : Form
 					if (Array.IndexOf(filter.ToUpper().Split(new[] { '|', '*', '.', '(', ')' }, StringSplitOptions.RemoveEmptyEntries), System.IO.Path.GetExtension(dialog.FileName).ToUpper().Replace(IntegrityGuard.rn(-1820130845), string.Empty)) == -1)
 					{
 						MessageBox.Show(IntegrityGuard.rn(-1820130837), IntegrityGuard.rn(-1820130915), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+						dialog.Dispose();
 						return string.Empty;
 					}
 				}

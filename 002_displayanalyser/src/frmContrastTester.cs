@@ -18,13 +18,13 @@ namespace display_analyser {
     }
 
     /// <summary>
-    /// Draws on a separate Graphics from CreateGraphics rather than e.Graphics, so the clear and
-    /// label bypass the clip and double buffer of this paint event.
+    /// Draws on the paint event's Graphics, so the clear and label go through its clip and
+    /// double buffer.
     /// </summary>
     protected override void OnPaint(PaintEventArgs e) {
       base.OnPaint(e);
       if (this.Enabled) {
-        Graphics G = this.CreateGraphics();
+        Graphics G = e.Graphics;
         G.Clear(Color.LightGray);
         Font F = new Font("Arial", 24, FontStyle.Bold);
         SolidBrush DarkBrush = new SolidBrush(Color.Gray);
@@ -33,7 +33,6 @@ namespace display_analyser {
         G.DrawString("TEST WINDOW", F, DarkBrush, new PointF(((float)this.ClientRectangle.Width / 2) - G.MeasureString("TEST WINDOW", F).Width / 2, ((float)this.ClientRectangle.Height / 2) - G.MeasureString("TEST WINDOW", F).Height / 2));
         F.Dispose();
         DarkBrush.Dispose();
-        G.Dispose();
       }
     }
 

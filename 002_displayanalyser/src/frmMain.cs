@@ -356,7 +356,7 @@ try
                             goto CaptureComplete;
                         }
 
-                        CaptureContrast(ref this.progressBar1, true);
+                        if (CaptureContrast(ref this.progressBar1, true) == false) goto CaptureComplete;
                         for (int zf = 0; zf < Global.Dev_nFibers; zf++)
                         {
                             // The row indices of Grid_ErrorFlag and GridData follow fibre order k,
@@ -375,7 +375,7 @@ try
                             goto CaptureComplete;
                         }
 
-                        CaptureContrast(ref this.progressBar1, false);
+                        if (CaptureContrast(ref this.progressBar1, false) == false) goto CaptureComplete;
                         for (int zf = 0; zf < Global.Dev_nFibers; zf++)
                         {
                             Grid_ErrorFlag[zf, (int)this.GridIndices["colContrastHigh"]] = (LAData_RGBi[zf].isUnderrange || LAData_RGBi[zf].isOverrange);
@@ -406,9 +406,9 @@ try
                         dataGridView1.Columns["colContrastHigh"].Visible = false;
                         dataGridView1.Columns["colContrastRatio"].Visible = false;
 
-                        // The return value is not checked. After a failed capture the loop below
-                        // still reads LAData_RGBi as it stands.
-                        CaptureAndRead(ref this.progressBar1, lstRange.SelectedIndex);
+                        // A failed capture jumps to the cleanup, so nothing below reads the
+                        // previous LAData_RGBi.
+                        if (CaptureAndRead(ref this.progressBar1, lstRange.SelectedIndex) == false) goto CaptureComplete;
 
                         int k;
                         for (k = 0; k < Global.Dev_nFibers; k++)
@@ -1770,7 +1770,7 @@ try
         private bool AddDataToLoggingFile(string txtdata)
         {
             bool SaveError = false;
-            StreamWriter sr;
+            StreamWriter sr = null;
 
             try
             {
@@ -1784,6 +1784,8 @@ try
             }
             catch
             {
+                // A writer opened before the failure is closed, so the log is not left locked.
+                if (SaveError == true) try { sr.Close(); } catch { }
                 return (false);
             }
 
@@ -2114,7 +2116,7 @@ try
                         this.dataGridView1.Columns["colContrastRatio"].Visible = false;
                         
                         line = sr.ReadLine();
-                        while (sr.EndOfStream == false)
+                        while (line != null)
                         {
                             line = line.Trim();
 
@@ -2271,11 +2273,18 @@ try
             if (Global.SendCommand(ref Global.Comm, "SETCALIBRATION" + num, ref StrResponse, 100) == false)
             {
                 MessageBox.Show("Unable to send command SETCALIBRATION", "Communication error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
-                // Controls are switched back on here, but the form stays without KeyPreview until
-                // another action restores it.
+                // Reception, the controls and KeyPreview are restored as on success.
+                if (chkTerminal.Checked == true)
+                {
+                    if (Global.isWindows)
+                        Global.Comm.AutoReception = true;
+                    else
+                        this.PortRx_Timer.Enabled = true;
+                }
                 OnOffControls(true);
                 this.Enabled = true;
                 this.Cursor = Cursors.Default;
+                this.KeyPreview = true;
                 return;
             }
 

@@ -172,7 +172,7 @@ namespace DisplayAnalyser.Tests
         {
             string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "da-cmd-" + Guid.NewGuid().ToString("N"))).FullName;
             string log = Path.Combine(dir, "log.csv");
-            using (new Meter(75, "SN7501", "0.30 0.32 100 0.1 100", "0.32 0.34 0.5 0.1 200"))
+            using (Meter meter = new Meter(75, "SN7501", "0.30 0.32 100 0.1 100", "0.32 0.34 0.5 0.1 200"))
             {
                 Ui.Run(ui =>
                 {
@@ -187,6 +187,19 @@ namespace DisplayAnalyser.Tests
                     Click(main, "btnCapture");
                     Assert.Contains("Execution error: The external program </nonexistent/prepare-display> was not found!", ui.Seen);
                     Assert.Equal(0, Control<CIEchartLib.CIEchartCtrl>(main, "CIEchartCtrl1").MarkersCount);
+                    Assert.Equal(2, File.ReadAllLines(log).Length);
+
+                    // The meter stops answering once the start program is confirmed: the capture
+                    // times out, and nothing is plotted, computed or logged.
+                    Global.Config_Test_CommandStart = "/usr/bin/touch " + dir + "/started";
+                    Global.Config_Test_Command_UserConfirm = true;
+                    ui.Answer = f => { if (f.Text != "Confirmation") return false; meter.Answering(false); f.DialogResult = DialogResult.Yes; return true; };
+                    Click(main, "btnCapture");
+                    meter.Answering(true);
+                    Global.Config_Test_Command_UserConfirm = false;
+                    Assert.Contains("Error: Timeout detected when trying to capture from the LED Analyser!", ui.Seen);
+                    Assert.Equal(0, Control<CIEchartLib.CIEchartCtrl>(main, "CIEchartCtrl1").MarkersCount);
+                    Assert.Empty(Results(main));
                     Assert.Equal(2, File.ReadAllLines(log).Length);
                     Click(main, "btnDisconnect");
                 });
@@ -423,6 +436,25 @@ namespace DisplayAnalyser.Tests
                 typeof(frmMain).Assembly.EntryPoint.Invoke(null, new object[] { new[] { "--test-window" } });
                 Assert.Equal(FormBorderStyle.None, fullScreen);
                 Assert.Equal(FormBorderStyle.Sizable, back);
+            });
+        }
+
+        [Fact]
+        public void TestWindows_PaintThroughThePaintEvent()
+        {
+            Ui.Run(ui =>
+            {
+                foreach (Form window in new Form[] { new frmContrastTester(), new MainForm() })
+                using (window)
+                using (Bitmap picture = new Bitmap(window.ClientSize.Width, window.ClientSize.Height))
+                using (Graphics graphics = Graphics.FromImage(picture))
+                {
+                    Reflect.Call(window, "OnPaint", new PaintEventArgs(graphics, window.ClientRectangle));
+                    Assert.Equal(Color.LightGray.ToArgb(), picture.GetPixel(0, 0).ToArgb());
+                    // frmContrastTester's label is drawn in gray across the middle.
+                    bool label = Enumerable.Range(0, picture.Width).Any(x => picture.GetPixel(x, picture.Height / 2).ToArgb() == Color.Gray.ToArgb());
+                    Assert.Equal(window is frmContrastTester, label);
+                }
             });
         }
     }

@@ -107,9 +107,9 @@ namespace DisplayAnalyser.Tests
         /// <summary>
         /// The grid's text for each fibre row (the columns shown).
         /// </summary>
-        public static string[] Rows(Form main)
+        public static string[] Rows(Form main, string name = "dataGridView1")
         {
-            DataGridView grid = Control<DataGridView>(main, "dataGridView1");
+            DataGridView grid = Control<DataGridView>(main, name);
             return grid.Rows.Cast<DataGridViewRow>().Select(r => string.Join("|", r.Cells.Cast<DataGridViewCell>().Where(c => c.OwningColumn.Visible).Select(c => Convert.ToString(c.Value)))).ToArray();
         }
 
