@@ -8,7 +8,7 @@ using static DisplayAnalyser.Tests.Analyser;
 namespace DisplayAnalyser.Tests
 {
     /// <summary>
-    /// 001_part's main window (MainForm2) through its own handlers, against the meter stand-in.
+    /// The second copy's main window (MainForm2) through its own handlers, against the meter stand-in.
     /// </summary>
     public class MainForm2Tests
     {

@@ -1,5 +1,5 @@
 /// <summary>
-/// display_analyser.frmSelectDevice under the names 001_part uses; OK sets
+/// display_analyser.frmSelectDevice under the names MainForm2 uses; OK sets
 /// SharedState.LockHandle.
 /// </summary>
 public class ChoiceDialog : display_analyser.frmSelectDevice

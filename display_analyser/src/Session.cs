@@ -4,7 +4,7 @@ using System.Linq;
 using display_analyser;
 
 /// <summary>
-/// clsComm under the names 001_part uses.
+/// clsComm under the names MainForm2 uses.
 /// </summary>
 public class Session : clsComm
 {

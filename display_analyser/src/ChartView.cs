@@ -1,7 +1,7 @@
 using System.Drawing;
 
 /// <summary>
-/// CIEchartLib.CIEchartCtrl under the method names 001_part uses.
+/// CIEchartLib.CIEchartCtrl under the method names MainForm2 uses.
 /// </summary>
 public class ChartView : CIEchartLib.CIEchartCtrl
 {

@@ -1,5 +1,5 @@
 /// <summary>
-/// display_analyser.frmTerminal under the names 001_part uses; closing it calls
+/// display_analyser.frmTerminal under the names MainForm2 uses; closing it calls
 /// MainForm2.UncheckMonitor.
 /// </summary>
 public class MonitorWindow : display_analyser.frmTerminal

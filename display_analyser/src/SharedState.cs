@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using display_analyser;
 
 /// <summary>
-/// Global under the names 001_part uses: each member is the same variable or helper as its twin
+/// Global under the names MainForm2 uses: each member is the same variable or helper as its twin
 /// in Global.
 /// </summary>
 public static class SharedState
