@@ -1,8 +1,7 @@
 /// <summary>
-/// display_analyser.frmSelectDevice under the names MainForm2 uses; OK sets
-/// SharedState.LockHandle.
+/// display_analyser.frmSelectDevice under the class name MainForm2 uses; OK sets
+/// SharedState.SelectedDevice.
 /// </summary>
 public class ChoiceDialog : display_analyser.frmSelectDevice
 {
-    public void rv(string device) => AddDevToList(device);
 }

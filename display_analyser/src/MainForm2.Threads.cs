@@ -8,7 +8,7 @@ public sealed partial class MainForm2
         /// Detects the device on the port of SharedState.Items[ThreadIndex], as
         /// Global.DetectDevice does for its entry.
         /// </summary>
-        public void gz()
+        public void DetectDevice()
         {
             Global.sDevice dev = Global.ProbeDevice(SharedState.Items[ThreadIndex].Key);
             SharedState.Items[ThreadIndex] = new SharedState.StoredItem { Key = dev.PortName, Owner = dev.HwDescriptor, Version = dev.BaudRate, Path = dev.SN, Description = dev.ResponseFormat, Size = dev.nFib };
@@ -17,11 +17,11 @@ public sealed partial class MainForm2
 
     private sealed partial class MonitorTickState
     {
-        public void hf() => Owner.monitorWindow.sw(Output, true);
+        public void ShowOutput() => Owner.monitorWindow.AddLineToTerminal(Output, true);
     }
 
     private sealed partial class SerialState
     {
-        public void hi() => Owner.monitorWindow.sw(Received, true);
+        public void ShowReceived() => Owner.monitorWindow.AddLineToTerminal(Received, true);
     }
 }

@@ -196,7 +196,7 @@ public sealed partial class MainForm2 : Form
             BackColor = Color.FromArgb(240, 240, 240);
             cieChart.BackColor = Color.FromArgb(240, 240, 240);
             resultTable.BackgroundColor = Color.FromArgb(240, 240, 240);
-            SharedState.cp(this.Controls);
+            SharedState.ColorizeControls(this.Controls);
         }
     }
 
@@ -221,11 +221,11 @@ public sealed partial class MainForm2 : Form
 
         // Applied after LoadSettings so that saved values override the defaults from
         // InitializeComponent; the menu check marks are set to match.
-        cieChart.nf(SharedState.IsEnabled);
+        cieChart.ShowPlanckianLocus = SharedState.IsEnabled;
         muMenu.Checked = SharedState.IsEnabled;
-        cieChart.nd(SharedState.IsVisible);
+        cieChart.ShowWavelengths = SharedState.IsVisible;
         xyMenu.Checked = SharedState.IsVisible;
-        cieChart.nj(SharedState.IsLoaded);
+        cieChart.ShowReferenceLines = SharedState.IsLoaded;
         threeDMenu.Checked = SharedState.IsLoaded;
         // resultTable needs exactly two columns, because RunMeasurement adds its rows as
         // name/value pairs.
@@ -284,7 +284,7 @@ public sealed partial class MainForm2 : Form
                 command = "CG276/FACTORY_RESET=1";
             }
 
-            if (!SharedState.cp(ref SharedState.CurrentSession, command, ref reply, 100))
+            if (!SharedState.SendCommand(ref SharedState.CurrentSession, command, ref reply, 100))
             {
                 MessageBox.Show("不能結算！", "發生錯誤訊息", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
@@ -336,20 +336,20 @@ public sealed partial class MainForm2 : Form
 
         progressBar.Visible = true;
         resultTable.Rows.Clear();
-        if (cieChart.ue() > 0)
+        if (cieChart.MarkersCount > 0)
         {
-            cieChart.ng();
+            cieChart.ClearMarkers();
         }
 
-        // The monitor feed is paused for the measurement: through kb(false) when IsBusy, otherwise
-        // by stopping the timer. This keeps OnMonitorTimerTick from calling tu() on the session
-        // while message boxes inside RunMeasurement pump messages. The feed is resumed below only
-        // if the watch button is still checked.
+        // The monitor feed is paused for the measurement: through AutoReception when IsBusy,
+        // otherwise by stopping the timer. This keeps OnMonitorTimerTick from calling
+        // ReceiveAllData() on the session while message boxes inside RunMeasurement pump messages.
+        // The feed is resumed below only if the watch button is still checked.
         if (showWatchButton.Checked)
         {
             if (SharedState.IsBusy)
             {
-                SharedState.CurrentSession.kb(false);
+                SharedState.CurrentSession.AutoReception = false;
             }
             else
             {
@@ -363,7 +363,7 @@ public sealed partial class MainForm2 : Form
         {
             if (SharedState.IsBusy)
             {
-                SharedState.CurrentSession.kb(true);
+                SharedState.CurrentSession.AutoReception = true;
             }
             else
             {
@@ -408,7 +408,7 @@ public sealed partial class MainForm2 : Form
             command = "CG276/UPDATE_OSD=1";
         }
 
-        if (!SharedState.cp(ref SharedState.CurrentSession, command, ref reply, 100))
+        if (!SharedState.SendCommand(ref SharedState.CurrentSession, command, ref reply, 100))
         {
             MessageBox.Show("不能偵測背光量測。" + command, "發生訊息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             return;
@@ -416,7 +416,7 @@ public sealed partial class MainForm2 : Form
 
         // countAvg is limited to 1..60. The same value becomes Scale, which multiplies the
         // measurement timeout.
-        if (!SharedState.cp(ref SharedState.CurrentSession, "CG276/SET_AVERAGE=" + countAvg.Value.ToString("0"), ref reply, 100))
+        if (!SharedState.SendCommand(ref SharedState.CurrentSession, "CG276/SET_AVERAGE=" + countAvg.Value.ToString("0"), ref reply, 100))
         {
             MessageBox.Show("不能結算！", "發生訊息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             return;
@@ -481,7 +481,7 @@ public sealed partial class MainForm2 : Form
             for (int i = 0; i < SharedState.Offset; i++)
             {
                 // Point numbers in device queries are 1-based: row i asks for point i + 1.
-                if (!SharedState.cp(ref SharedState.CurrentSession, "CG276/GET_ENERGY? WXWY " + (i + 1).ToString("0"), ref reply, 100))
+                if (!SharedState.SendCommand(ref SharedState.CurrentSession, "CG276/GET_ENERGY? WXWY " + (i + 1).ToString("0"), ref reply, 100))
                 {
                     MessageBox.Show("色階功能執行失敗！", "發生訊息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
@@ -517,14 +517,14 @@ public sealed partial class MainForm2 : Form
                 gridValues[i, table.Columns["Gamma"].DisplayIndex] = measurements[i].OffsetX;
                 gridValues[i, table.Columns["CCT"].DisplayIndex] = measurements[i].OffsetY;
                 gridValues[i, table.Columns["Mode"].DisplayIndex] = measurements[i].Duration.ToString() + " " + measurements[i].Tag;
-                cieChart.nd(measurements[i].OffsetX, measurements[i].OffsetY, true);
+                cieChart.AddMarker(measurements[i].OffsetX, measurements[i].OffsetY, true);
                 sumXSquares += Math.Pow(measurements[i].OffsetX, 2.0);
                 sumX += measurements[i].OffsetX;
                 sumYSquares += Math.Pow(measurements[i].OffsetY, 2.0);
                 sumY += measurements[i].OffsetY;
-                // chroma comes from tf applied to the same Duration/Tag text shown in the Mode
-                // column.
-                double chroma = SharedState.tf(measurements[i].Duration.ToString() + " " + measurements[i].Tag);
+                // chroma comes from ParseNumericStrWithUnits applied to the same Duration/Tag text
+                // shown in the Mode column.
+                double chroma = SharedState.ParseNumericStrWithUnits(measurements[i].Duration.ToString() + " " + measurements[i].Tag);
                 sumChromaSquares += Math.Pow(chroma, 2.0);
                 sumChroma += chroma;
                 if (chroma < minChroma)
@@ -763,9 +763,9 @@ public sealed partial class MainForm2 : Form
         string reply = string.Empty;
         Cursor = Cursors.WaitCursor;
         Enabled = false;
-        SharedState.CurrentSession.kb();
+        SharedState.CurrentSession.UpdatePortsList();
         statusLabel.Text = "偵測";
-        if (SharedState.CurrentSession.jv.Count() == 0)
+        if (SharedState.CurrentSession.PortsAvailable.Count() == 0)
         {
             MessageBox.Show("無法查到裝置！", "發生訊息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             Cursor = Cursors.Default;
@@ -776,10 +776,10 @@ public sealed partial class MainForm2 : Form
         // One entry per device found, each with an empty Owner. Entries whose Owner is still empty
         // after the worker threads finish are dropped.
         SharedState.Items = new List<SharedState.StoredItem>();
-        for (int i = 0; i < SharedState.CurrentSession.jv.Count; i++)
+        for (int i = 0; i < SharedState.CurrentSession.PortsAvailable.Count; i++)
         {
             SharedState.StoredItem item = default(SharedState.StoredItem);
-            item.Key = SharedState.CurrentSession.jv[i].kg;
+            item.Key = SharedState.CurrentSession.PortsAvailable[i].Name;
             item.Owner = string.Empty;
             item.Version = 0;
             SharedState.Items.Add(item);
@@ -788,11 +788,11 @@ public sealed partial class MainForm2 : Form
         // One thread per device. Each gets its own WorkerThread, so ThreadIndex is not shared. The
         // UI thread blocks on Join until all of them finish, with the form disabled.
         Thread[] threads = new Thread[SharedState.Items.Count()];
-        for (int i = 0; i < SharedState.CurrentSession.jv.Count; i++)
+        for (int i = 0; i < SharedState.CurrentSession.PortsAvailable.Count; i++)
         {
             WorkerThread worker = new WorkerThread();
             worker.ThreadIndex = i;
-            threads[i] = new Thread(new ThreadStart(worker.gz));
+            threads[i] = new Thread(new ThreadStart(worker.DetectDevice));
             threads[i].Start();
         }
 
@@ -819,7 +819,7 @@ public sealed partial class MainForm2 : Form
                 ChoiceDialog choiceDialog = new ChoiceDialog();
                 for (int i = 0; i < SharedState.Items.Count(); i++)
                 {
-                    choiceDialog.rv(SharedState.Items[i].Path + " @ " + SharedState.Items[i].Key);
+                    choiceDialog.AddDevToList(SharedState.Items[i].Path + " @ " + SharedState.Items[i].Key);
                 }
 
                 if (choiceDialog.ShowDialog(this) == DialogResult.Cancel)
@@ -842,11 +842,11 @@ public sealed partial class MainForm2 : Form
                 SharedState.ServerAddress = SharedState.Items[selected].Path;
                 SharedState.ApiKey = SharedState.Items[selected].Key;
                 statusLabel.Text = "量測";
-                if (SharedState.CurrentSession.kb(SharedState.ApiKey, SharedState.Items[selected].Version))
+                if (SharedState.CurrentSession.OpenPort(SharedState.ApiKey, SharedState.Items[selected].Version))
                 {
                     // If this query fails, reply still holds its previous text, and that text is
                     // parsed below.
-                    if (!SharedState.cp(ref SharedState.CurrentSession, "CG276/GET_DEV_MODE", ref reply, 100))
+                    if (!SharedState.SendCommand(ref SharedState.CurrentSession, "CG276/GET_DEV_MODE", ref reply, 100))
                     {
                         SharedState.Index = 1;
                     }
@@ -859,7 +859,7 @@ public sealed partial class MainForm2 : Form
                         SharedState.Index = 1;
                     }
 
-                    if (SharedState.cp(ref SharedState.CurrentSession, "CG276/GET_AVERAGE", ref reply, 100))
+                    if (SharedState.SendCommand(ref SharedState.CurrentSession, "CG276/GET_AVERAGE", ref reply, 100))
                     {
                         if (!int.TryParse(reply, out SharedState.Scale))
                         {
@@ -873,7 +873,7 @@ public sealed partial class MainForm2 : Form
 
                     // Mode selects which command RunMeasurement, F12 and OnViewDataClick send, and
                     // how m_blUseCA210 is saved.
-                    if (SharedState.cp(ref SharedState.CurrentSession, "CG276/GET_ANODE_TYPE", ref reply, 100))
+                    if (SharedState.SendCommand(ref SharedState.CurrentSession, "CG276/GET_ANODE_TYPE", ref reply, 100))
                     {
                         if (reply.ToUpper() == "CA210")
                         {
@@ -886,7 +886,7 @@ public sealed partial class MainForm2 : Form
                     }
 
                     // Generation is the index (0..9) of the LV menu item shown in bold.
-                    if (SharedState.cp(ref SharedState.CurrentSession, "CG276/GET_LV_LANGUAGE", ref reply, 100))
+                    if (SharedState.SendCommand(ref SharedState.CurrentSession, "CG276/GET_LV_LANGUAGE", ref reply, 100))
                     {
                         if (!int.TryParse(reply, out SharedState.Generation))
                         {
@@ -968,7 +968,7 @@ public sealed partial class MainForm2 : Form
                     modelLabel.Text = "序列： " + SharedState.UserName;
                     speedLabel.Text = "型號： " + SharedState.ServerAddress;
                     portLabel.Text = SharedState.ApiKey;
-                    if (SharedState.cp(ref SharedState.CurrentSession, "CG276/GET_PANEL_MODE", ref reply, 1200))
+                    if (SharedState.SendCommand(ref SharedState.CurrentSession, "CG276/GET_PANEL_MODE", ref reply, 1200))
                     {
                         // Substring drops the last three characters of the reply; a reply shorter
                         // than three characters throws here.
@@ -995,8 +995,8 @@ public sealed partial class MainForm2 : Form
                     {
                         if (SharedState.IsBusy)
                         {
-                            SharedState.CurrentSession.ka = new Session.ReceivedHandler(OnSerialDataReceived);
-                            SharedState.CurrentSession.kb(true);
+                            SharedState.CurrentSession.ReceiverHandler = new SerialDataReceivedEventHandler(OnSerialDataReceived);
+                            SharedState.CurrentSession.AutoReception = true;
                         }
                         else
                         {
@@ -1024,7 +1024,7 @@ public sealed partial class MainForm2 : Form
     }
 
     /// <summary>
-    /// Pauses the monitor feed before kc(). Clearing measured stops the error colours. Rows and
+    /// Pauses the monitor feed before ClosePort(). Clearing measured stops the error colours. Rows and
     /// columns are removed so the next start can add columns with the same names. The form is
     /// re-enabled even after an exception.
     /// </summary>
@@ -1038,7 +1038,7 @@ public sealed partial class MainForm2 : Form
             {
                 if (SharedState.IsBusy)
                 {
-                    SharedState.CurrentSession.kb(false);
+                    SharedState.CurrentSession.AutoReception = false;
                 }
                 else
                 {
@@ -1047,7 +1047,7 @@ public sealed partial class MainForm2 : Form
                 }
             }
 
-            SharedState.CurrentSession.kc();
+            SharedState.CurrentSession.ClosePort();
             measured = false;
             playToolButton.Visible = true;
             stopToolButton.Visible = false;
@@ -1078,7 +1078,7 @@ public sealed partial class MainForm2 : Form
     }
 
     /// <summary>
-    /// Pauses and resumes the monitor feed around SharedState.cp(), as OnPlayClick does.
+    /// Pauses and resumes the monitor feed around SharedState.DarkCalibration(), as OnPlayClick does.
     /// </summary>
     private void OnZeroClick(object sender, EventArgs e)
     {
@@ -1090,7 +1090,7 @@ public sealed partial class MainForm2 : Form
         {
             if (SharedState.IsBusy)
             {
-                SharedState.CurrentSession.kb(false);
+                SharedState.CurrentSession.AutoReception = false;
             }
             else
             {
@@ -1098,12 +1098,12 @@ public sealed partial class MainForm2 : Form
             }
         }
 
-        SharedState.cp();
+        SharedState.DarkCalibration();
         if (showWatchButton.Checked)
         {
             if (SharedState.IsBusy)
             {
-                SharedState.CurrentSession.kb(true);
+                SharedState.CurrentSession.AutoReception = true;
             }
             else
             {
@@ -1126,7 +1126,7 @@ public sealed partial class MainForm2 : Form
         {
             try
             {
-                cieChart.nd(saveFileDialog.FileName);
+                cieChart.SavePictureAsBMP(saveFileDialog.FileName);
             }
             catch
             {
@@ -1141,24 +1141,24 @@ public sealed partial class MainForm2 : Form
     /// </summary>
     private void OnMuMenuClick(object sender, EventArgs e)
     {
-        cieChart.nf(muMenu.Checked);
+        cieChart.ShowPlanckianLocus = muMenu.Checked;
         SharedState.IsEnabled = muMenu.Checked;
     }
 
     private void OnXyMenuClick(object sender, EventArgs e)
     {
-        cieChart.nd(xyMenu.Checked);
+        cieChart.ShowWavelengths = xyMenu.Checked;
         SharedState.IsVisible = xyMenu.Checked;
     }
 
     private void OnClearLineMenuClick(object sender, EventArgs e)
     {
-        cieChart.nj();
+        cieChart.ZoomOut();
     }
 
     private void OnThreeDMenuClick(object sender, EventArgs e)
     {
-        cieChart.nj(threeDMenu.Checked);
+        cieChart.ShowReferenceLines = threeDMenu.Checked;
         SharedState.IsLoaded = threeDMenu.Checked;
     }
 
@@ -1179,7 +1179,7 @@ public sealed partial class MainForm2 : Form
                 exportMenu.Enabled = false;
             }
 
-            if (cieChart.ua())
+            if (cieChart.IsZoomed())
             {
                 clearLineMenu.Enabled = true;
             }
@@ -1246,17 +1246,17 @@ public sealed partial class MainForm2 : Form
         }
 
         toolStripProgressBar.Style = ProgressBarStyle.Marquee;
-        SharedState.CurrentSession.tw(command);
-        result = SharedState.CurrentSession.kb(timeout, 0, SharedState.Footer, false);
+        SharedState.CurrentSession.SendCommand(command);
+        result = SharedState.CurrentSession.ReceiveData(timeout, 0, SharedState.Footer, false);
         toolStripProgressBar.Style = ProgressBarStyle.Continuous;
         // A wait that used up the whole timeout is treated as a timeout.
-        if (result.kd >= timeout)
+        if (result.Elapsed >= timeout)
         {
             MessageBox.Show("量測設備超時！", "發生訊息訊息", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             return false;
         }
 
-        if (result.ke || result.kf.Length == 0)
+        if (result.SyntaxError || result.Response.Length == 0)
         {
             MessageBox.Show("不能量測。", "發生訊息訊息", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             return false;
@@ -1264,11 +1264,11 @@ public sealed partial class MainForm2 : Form
 
         // LV is checked before CA OVERFLOW, so a reply containing both counts only as too low. The
         // same order applies to each point below.
-        if (result.kf.IndexOf("LV") != -1)
+        if (result.Response.IndexOf("LV") != -1)
         {
             tooLow = true;
         }
-        else if (result.kf.IndexOf("CA OVERFLOW") != -1)
+        else if (result.Response.IndexOf("CA OVERFLOW") != -1)
         {
             overflow = true;
         }
@@ -1285,7 +1285,7 @@ public sealed partial class MainForm2 : Form
             measurements[i].IsSet = false;
             measurements[i].IsActive = false;
             string query = "CG276/GET_XYZLV? 1 " + (i + 1).ToString("0");
-            if (!SharedState.cp(ref SharedState.CurrentSession, query, ref reply, 300))
+            if (!SharedState.SendCommand(ref SharedState.CurrentSession, query, ref reply, 300))
             {
                 MessageBox.Show("不能獲得機器數據", "發生訊息訊息", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return false;
@@ -1306,12 +1306,12 @@ public sealed partial class MainForm2 : Form
                 // Replies are split on spaces and need at least two fields; a reply without a
                 // space makes array[1] throw.
                 array = reply.Split(' ');
-                if (!float.TryParse(SharedState.cp(array[0]), out measurements[i].OffsetX))
+                if (!float.TryParse(SharedState.FormatDecimal(array[0]), out measurements[i].OffsetX))
                 {
                     measurements[i].OffsetX = 0f;
                 }
 
-                if (!float.TryParse(SharedState.cp(array[1]), out measurements[i].OffsetY))
+                if (!float.TryParse(SharedState.FormatDecimal(array[1]), out measurements[i].OffsetY))
                 {
                     measurements[i].OffsetY = 0f;
                 }
@@ -1321,7 +1321,7 @@ public sealed partial class MainForm2 : Form
             // the first point has answered.
             measured = true;
             query = "CG276/GET_XYZLV? 3 " + (i + 1).ToString("0");
-            if (!SharedState.cp(ref SharedState.CurrentSession, query, ref reply, 300))
+            if (!SharedState.SendCommand(ref SharedState.CurrentSession, query, ref reply, 300))
             {
                 MessageBox.Show("不能獲得機器數據", "發生訊息訊息", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return false;
@@ -1340,7 +1340,7 @@ public sealed partial class MainForm2 : Form
             else
             {
                 array = reply.Split(' ');
-                if (!double.TryParse(SharedState.cp(array[0]), out measurements[i].Duration))
+                if (!double.TryParse(SharedState.FormatDecimal(array[0]), out measurements[i].Duration))
                 {
                     measurements[i].Duration = 0.0;
                 }
@@ -1406,26 +1406,26 @@ public sealed partial class MainForm2 : Form
         }
 
         toolStripProgressBar.Style = ProgressBarStyle.Marquee;
-        SharedState.CurrentSession.tw(command);
-        result = SharedState.CurrentSession.kb(timeout, 0, SharedState.Footer, false);
+        SharedState.CurrentSession.SendCommand(command);
+        result = SharedState.CurrentSession.ReceiveData(timeout, 0, SharedState.Footer, false);
         toolStripProgressBar.Style = ProgressBarStyle.Continuous;
-        if (result.kd >= timeout)
+        if (result.Elapsed >= timeout)
         {
             MessageBox.Show("量測設備超時！", "發生訊息訊息", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             return false;
         }
 
-        if (result.ke || result.kf.Length == 0)
+        if (result.SyntaxError || result.Response.Length == 0)
         {
             MessageBox.Show("不能量測。", "發生訊息訊息", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             return false;
         }
 
-        if (result.kf.IndexOf("LV") != -1)
+        if (result.Response.IndexOf("LV") != -1)
         {
             tooLow = true;
         }
-        else if (result.kf.IndexOf("CA OVERFLOW") != -1)
+        else if (result.Response.IndexOf("CA OVERFLOW") != -1)
         {
             overflow = true;
         }
@@ -1440,7 +1440,7 @@ public sealed partial class MainForm2 : Form
             measurements[i].IsSet = false;
             measurements[i].IsActive = false;
             string query = "CG276/GET_XYZLV? 3 " + (i + 1).ToString("0");
-            if (!SharedState.cp(ref SharedState.CurrentSession, query, ref reply, 300))
+            if (!SharedState.SendCommand(ref SharedState.CurrentSession, query, ref reply, 300))
             {
                 MessageBox.Show("不能獲得機器數據", "發生訊息訊息", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return false;
@@ -1639,8 +1639,8 @@ public sealed partial class MainForm2 : Form
                 while (!streamReader.EndOfStream)
                 {
                     string line = streamReader.ReadLine().Trim();
-                    string key = SharedState.cp(line, 0);
-                    string value = SharedState.cp(line, 1);
+                    string key = SharedState.GetParameter(line, 0);
+                    string value = SharedState.GetParameter(line, 1);
                     if (key == "m_interval")
                     {
                         // An unparsable value sets RetryCount to 0, as int.TryParse does on
@@ -1892,8 +1892,8 @@ public sealed partial class MainForm2 : Form
 
             if (SharedState.IsBusy)
             {
-                SharedState.CurrentSession.ka = new Session.ReceivedHandler(OnSerialDataReceived);
-                SharedState.CurrentSession.kb(true);
+                SharedState.CurrentSession.ReceiverHandler = new SerialDataReceivedEventHandler(OnSerialDataReceived);
+                SharedState.CurrentSession.AutoReception = true;
                 return;
             }
 
@@ -1912,7 +1912,7 @@ public sealed partial class MainForm2 : Form
 
             if (SharedState.IsBusy)
             {
-                SharedState.CurrentSession.kb(false);
+                SharedState.CurrentSession.AutoReception = false;
                 return;
             }
 
@@ -1932,7 +1932,7 @@ public sealed partial class MainForm2 : Form
             command = "CG276/FACTORY_RESET=1";
         }
 
-        if (!SharedState.cp(ref SharedState.CurrentSession, command, ref reply, 100))
+        if (!SharedState.SendCommand(ref SharedState.CurrentSession, command, ref reply, 100))
         {
             MessageBox.Show("不能結算！", "發生錯誤訊息", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
         }
@@ -1961,7 +1961,7 @@ public sealed partial class MainForm2 : Form
                     streamWriter.WriteLine("數據#1 (x,y)\t#2 (mu,v')");
                     for (int row = 0; row < table.RowCount; row++)
                     {
-                        streamWriter.WriteLine(SharedState.cp(table.Rows[row].Cells[table.Columns["Gamma"].Index].Value.ToString()) + "\t" + SharedState.cp(table.Rows[row].Cells[table.Columns["CCT"].Index].Value.ToString()));
+                        streamWriter.WriteLine(SharedState.FormatDecimal(table.Rows[row].Cells[table.Columns["Gamma"].Index].Value.ToString()) + "\t" + SharedState.FormatDecimal(table.Rows[row].Cells[table.Columns["CCT"].Index].Value.ToString()));
                     }
 
                     streamWriter.WriteLine("");
@@ -1972,7 +1972,7 @@ public sealed partial class MainForm2 : Form
                     streamWriter.WriteLine("色差資料");
                     for (int row = 0; row < table.RowCount; row++)
                     {
-                        streamWriter.WriteLine(SharedState.cp(table.Rows[row].Cells[table.Columns["Mode"].Index].Value.ToString()));
+                        streamWriter.WriteLine(SharedState.FormatDecimal(table.Rows[row].Cells[table.Columns["Mode"].Index].Value.ToString()));
                     }
 
                     streamWriter.WriteLine("");
@@ -1983,7 +1983,7 @@ public sealed partial class MainForm2 : Form
                     streamWriter.WriteLine("數據#2 (x,y,mu,v')\t#3 (wx,wy)");
                     for (int row = 0; row < table.RowCount; row++)
                     {
-                        streamWriter.WriteLine(SharedState.cp(table.Rows[row].Cells[table.Columns["GUID"].Index].Value.ToString()) + "\t" + SharedState.cp(table.Rows[row].Cells[table.Columns["wx-wy"].Index].Value.ToString()) + "\t" + SharedState.cp(table.Rows[row].Cells[table.Columns["duv"].Index].Value.ToString()));
+                        streamWriter.WriteLine(SharedState.FormatDecimal(table.Rows[row].Cells[table.Columns["GUID"].Index].Value.ToString()) + "\t" + SharedState.FormatDecimal(table.Rows[row].Cells[table.Columns["wx-wy"].Index].Value.ToString()) + "\t" + SharedState.FormatDecimal(table.Rows[row].Cells[table.Columns["duv"].Index].Value.ToString()));
                     }
 
                     streamWriter.WriteLine("");
@@ -2064,25 +2064,25 @@ public sealed partial class MainForm2 : Form
                     double value;
                     if (table.Columns["Mode"].Visible)
                     {
-                        value = SharedState.tf(table.Rows[row].Cells[(int)columnIndex["Mode"]].Value.ToString());
+                        value = SharedState.ParseNumericStrWithUnits(table.Rows[row].Cells[(int)columnIndex["Mode"]].Value.ToString());
                         list2.Add(value.ToString().Replace(',', '.'));
                     }
 
                     if (table.Columns["GUID"].Visible)
                     {
-                        value = SharedState.tf(table.Rows[row].Cells[(int)columnIndex["GUID"]].Value.ToString());
+                        value = SharedState.ParseNumericStrWithUnits(table.Rows[row].Cells[(int)columnIndex["GUID"]].Value.ToString());
                         list2.Add(value.ToString().Replace(',', '.'));
                     }
 
                     if (table.Columns["wx-wy"].Visible)
                     {
-                        value = SharedState.tf(table.Rows[row].Cells[(int)columnIndex["wx-wy"]].Value.ToString());
+                        value = SharedState.ParseNumericStrWithUnits(table.Rows[row].Cells[(int)columnIndex["wx-wy"]].Value.ToString());
                         list2.Add(value.ToString().Replace(',', '.'));
                     }
 
                     if (table.Columns["duv"].Visible)
                     {
-                        value = SharedState.tf(table.Rows[row].Cells[(int)columnIndex["duv"]].Value.ToString());
+                        value = SharedState.ParseNumericStrWithUnits(table.Rows[row].Cells[(int)columnIndex["duv"]].Value.ToString());
                         list2.Add(value.ToString().Replace(',', '.'));
                     }
 
@@ -2189,8 +2189,8 @@ public sealed partial class MainForm2 : Form
                         // Setting Value in virtual mode goes through CellValuePushed into
                         // gridValues, which has Offset rows. A file with more rows than that
                         // throws and ends the import. Pushes are dropped while table is disabled.
-                        table.Rows[row].Cells[(int)columnIndex["Gamma"]].Value = SharedState.cp(parts[0]);
-                        table.Rows[row].Cells[(int)columnIndex["CCT"]].Value = SharedState.cp(parts[1]);
+                        table.Rows[row].Cells[(int)columnIndex["Gamma"]].Value = SharedState.FormatDecimal(parts[0]);
+                        table.Rows[row].Cells[(int)columnIndex["CCT"]].Value = SharedState.FormatDecimal(parts[1]);
                         row++;
                     }
                     else if (section == 2)
@@ -2205,7 +2205,7 @@ public sealed partial class MainForm2 : Form
                             table.Rows.Add();
                         }
 
-                        table.Rows[row].Cells[(int)columnIndex["Mode"]].Value = SharedState.cp(line);
+                        table.Rows[row].Cells[(int)columnIndex["Mode"]].Value = SharedState.FormatDecimal(line);
                         row++;
                     }
                     else if (section == 3)
@@ -2226,9 +2226,9 @@ public sealed partial class MainForm2 : Form
                             table.Rows.Add();
                         }
 
-                        table.Rows[row].Cells[(int)columnIndex["GUID"]].Value = SharedState.cp(parts[0]);
-                        table.Rows[row].Cells[(int)columnIndex["wx-wy"]].Value = SharedState.cp(parts[1]);
-                        table.Rows[row].Cells[(int)columnIndex["duv"]].Value = SharedState.cp(parts[2]);
+                        table.Rows[row].Cells[(int)columnIndex["GUID"]].Value = SharedState.FormatDecimal(parts[0]);
+                        table.Rows[row].Cells[(int)columnIndex["wx-wy"]].Value = SharedState.FormatDecimal(parts[1]);
+                        table.Rows[row].Cells[(int)columnIndex["duv"]].Value = SharedState.FormatDecimal(parts[2]);
                         row++;
                     }
 
@@ -2245,14 +2245,14 @@ public sealed partial class MainForm2 : Form
     }
 
     /// <summary>
-    /// During a session the nj flag that threeDMenu controls is off while the form is inactive, but
-    /// only when IsLoaded is set.
+    /// During a session the reference lines that threeDMenu controls are off while the form is
+    /// inactive, but only when IsLoaded is set.
     /// </summary>
     private void OnFormDeactivate(object sender, EventArgs e)
     {
         if (stopToolButton.Visible && SharedState.IsLoaded)
         {
-            cieChart.nj(false);
+            cieChart.ShowReferenceLines = false;
         }
     }
 
@@ -2260,7 +2260,7 @@ public sealed partial class MainForm2 : Form
     {
         if (stopToolButton.Visible && SharedState.IsLoaded)
         {
-            cieChart.nj(true);
+            cieChart.ShowReferenceLines = true;
         }
     }
 
@@ -2281,7 +2281,7 @@ public sealed partial class MainForm2 : Form
         {
             if (SharedState.IsBusy)
             {
-                SharedState.CurrentSession.kb(false);
+                SharedState.CurrentSession.AutoReception = false;
             }
             else
             {
@@ -2289,14 +2289,14 @@ public sealed partial class MainForm2 : Form
             }
         }
 
-        if (!SharedState.cp(ref SharedState.CurrentSession, "CG276/SET_DEV_LV=" + level, ref reply, 100))
+        if (!SharedState.SendCommand(ref SharedState.CurrentSession, "CG276/SET_DEV_LV=" + level, ref reply, 100))
         {
             MessageBox.Show("不能獲得機器數據", "發生訊息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             if (showWatchButton.Checked)
             {
                 if (SharedState.IsBusy)
                 {
-                    SharedState.CurrentSession.kb(true);
+                    SharedState.CurrentSession.AutoReception = true;
                 }
                 else
                 {
@@ -2317,7 +2317,7 @@ public sealed partial class MainForm2 : Form
         {
             if (SharedState.IsBusy)
             {
-                SharedState.CurrentSession.kb(true);
+                SharedState.CurrentSession.AutoReception = true;
             }
             else
             {
@@ -2435,7 +2435,7 @@ public sealed partial class MainForm2 : Form
 
     /// <summary>
     /// SerialPort raises DataReceived on a secondary thread. The text is therefore handed to the
-    /// window's thread through Invoke, which blocks here until state.hi has run. sender must be a
+    /// window's thread through Invoke, which blocks here until state.ShowReceived has run. sender must be a
     /// SerialPort, or the cast throws. Carriage returns are removed before the length check.
     /// </summary>
     private void OnSerialDataReceived(object sender, SerialDataReceivedEventArgs e)
@@ -2458,17 +2458,17 @@ public sealed partial class MainForm2 : Form
         {
             if (monitorWindow.InvokeRequired)
             {
-                monitorWindow.Invoke(new Action(state.hi));
+                monitorWindow.Invoke(new Action(state.ShowReceived));
                 return;
             }
 
-            monitorWindow.sw(state.Received, true);
+            monitorWindow.AddLineToTerminal(state.Received, true);
         }
     }
 
     /// <summary>
     /// Stopping the timer during the tick and restarting it at the end spaces each read 80 ms after
-    /// the previous one finished. If tu() throws, the timer stays off.
+    /// the previous one finished. If ReceiveAllData() throws, the timer stays off.
     /// </summary>
     private void OnMonitorTimerTick(object sender, EventArgs e)
     {
@@ -2476,16 +2476,16 @@ public sealed partial class MainForm2 : Form
         state.Owner = this;
         state.Output = string.Empty;
         monitorTimer.Enabled = false;
-        state.Output = SharedState.CurrentSession.tu().Replace("\r", string.Empty);
+        state.Output = SharedState.CurrentSession.ReceiveAllData().Replace("\r", string.Empty);
         if (state.Output.Length > 0 && monitorWindow.Visible)
         {
             if (monitorWindow.InvokeRequired)
             {
-                monitorWindow.Invoke(new Action(state.hf));
+                monitorWindow.Invoke(new Action(state.ShowOutput));
             }
             else
             {
-                monitorWindow.sw(state.Output, true);
+                monitorWindow.AddLineToTerminal(state.Output, true);
             }
         }
 
@@ -2949,24 +2949,24 @@ public sealed partial class MainForm2 : Form
         cieChart.AutoSizeMode = System.Windows.Forms.AutoSizeMode.GrowAndShrink;
         cieChart.BackgroundImage = (System.Drawing.Image)resources.GetObject("m_cie.BackgroundImage");
         cieChart.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
-        cieChart.nl(false);
+        cieChart.ControlKeyPressed = false;
         cieChart.Cursor = System.Windows.Forms.Cursors.Cross;
         cieChart.Enabled = false;
-        cieChart.nk(false);
-        cieChart.nd(System.Drawing.Color.FromArgb(190, 190, 190));
-        cieChart.ni(true);
+        cieChart.GamutEnabled = false;
+        cieChart.GridColor = System.Drawing.Color.FromArgb(190, 190, 190);
+        cieChart.LimitCoordinates = true;
         cieChart.Location = new System.Drawing.Point(4, 3);
         cieChart.Name = "m_cie";
-        cieChart.ne(System.Drawing.Color.Gray);
-        cieChart.ne(false);
-        cieChart.nh(true);
-        cieChart.nf(true);
-        cieChart.nj(true);
-        cieChart.ng(false);
-        cieChart.nd(true);
+        cieChart.PlanckianLocusColor = System.Drawing.Color.Gray;
+        cieChart.ShowEdges = false;
+        cieChart.ShowGrid = true;
+        cieChart.ShowPlanckianLocus = true;
+        cieChart.ShowReferenceLines = true;
+        cieChart.ShowVectors = false;
+        cieChart.ShowWavelengths = true;
         cieChart.Size = new System.Drawing.Size(289, 292);
         cieChart.TabIndex = 22;
-        cieChart.nd(new System.Drawing.Font("RedHatMono-CondensedRegular", 8f));
+        cieChart.TextFont = new System.Drawing.Font("RedHatMono-CondensedRegular", 8f);
         cieChart.MouseDown += new System.Windows.Forms.MouseEventHandler(OnChartMouseDown);
         leftPanel.Controls.Add(table);
         leftPanel.Controls.Add(optionBox);

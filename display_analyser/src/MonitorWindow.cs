@@ -1,5 +1,5 @@
 /// <summary>
-/// display_analyser.frmTerminal under the names MainForm2 uses; closing it calls
+/// display_analyser.frmTerminal under the class name MainForm2 uses; closing it calls
 /// MainForm2.UncheckMonitor.
 /// </summary>
 public class MonitorWindow : display_analyser.frmTerminal
@@ -7,6 +7,4 @@ public class MonitorWindow : display_analyser.frmTerminal
     public MonitorWindow(MainForm2 owner) : base(owner.UncheckMonitor)
     {
     }
-
-    public void sw(string text, bool newLine) => AddLineToTerminal(text, newLine);
 }

@@ -82,19 +82,19 @@ public static class SharedState
     public static ref int Scale => ref Global.Dev_nAverages;
     public static ref int Generation => ref Global.Dev_CalibrationSet;
 
-    public static void cp(Control.ControlCollection controls) => Global.ColorizeControls(controls);
+    public static void ColorizeControls(Control.ControlCollection controls) => Global.ColorizeControls(controls);
 
-    public static bool cp(ref Session session, string command, ref string response, int timeout)
+    public static bool SendCommand(ref Session session, string command, ref string response, int timeout)
     {
         clsComm port = session;
         return Global.SendCommand(ref port, command, ref response, timeout);
     }
 
-    public static string cp(string value) => Global.FormatDecimal(value);
+    public static string FormatDecimal(string value) => Global.FormatDecimal(value);
 
-    public static string cp(string line, int index) => Global.GetParameter(line, index);
+    public static string GetParameter(string line, int index) => Global.GetParameter(line, index);
 
-    public static void cp() => Global.DarkCalibration();
+    public static void DarkCalibration() => Global.DarkCalibration();
 
-    public static double tf(string text) => Global.ParseNumericStrWithUnits(text);
+    public static double ParseNumericStrWithUnits(string text) => Global.ParseNumericStrWithUnits(text);
 }
