@@ -10,8 +10,8 @@ public sealed partial class MainForm2
         /// </summary>
         public void DetectDevice()
         {
-            Global.sDevice dev = Global.ProbeDevice(SharedState.Items[ThreadIndex].Key);
-            SharedState.Items[ThreadIndex] = new SharedState.StoredItem { Key = dev.PortName, Owner = dev.HwDescriptor, Version = dev.BaudRate, Path = dev.SN, Description = dev.ResponseFormat, Size = dev.nFib };
+            Global.sDevice dev = Global.ProbeDevice(SharedState.Items[ThreadIndex].PortName);
+            SharedState.Items[ThreadIndex] = new SharedState.StoredItem { PortName = dev.PortName, Hardware = dev.HwDescriptor, BaudRate = dev.BaudRate, SerialNumber = dev.SN, ResponseFormat = dev.ResponseFormat, FiberCount = dev.nFib };
         }
     }
 

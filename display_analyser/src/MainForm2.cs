@@ -12,7 +12,7 @@ using System.Windows.Forms;
 public sealed partial class MainForm2 : Form
 {
     /// <summary>
-    /// One entry per point. OnStartClick sizes it to Offset, and every measurement refills it.
+    /// One entry per point. OnStartClick sizes it to FiberCount, and every measurement refills it.
     /// </summary>
     private SharedState.Measurement[] measurements;
     /// <summary>
@@ -26,7 +26,7 @@ public sealed partial class MainForm2 : Form
     private Color[] columnColors;
     private bool gridReady;
     /// <summary>
-    /// Backing store for the virtual grid, indexed [row, column], with Offset rows.
+    /// Backing store for the virtual grid, indexed [row, column], with FiberCount rows.
     /// </summary>
     private object[,] gridValues;
     /// <summary>
@@ -101,7 +101,7 @@ public sealed partial class MainForm2 : Form
     private Panel leftPanel;
 
     /// <summary>
-    /// Sets up the column metadata, Prefix and the decimal-separator flag before the controls are
+    /// Sets up the column metadata, AppData and the decimal-separator flag before the controls are
     /// built.
     /// </summary>
     public MainForm2()
@@ -117,80 +117,80 @@ public sealed partial class MainForm2 : Form
         // folder. An exception raised inside the catch block itself leaves the constructor.
         try
         {
-            if (SharedState.IsBusy)
+            if (SharedState.IsWindows)
             {
-                SharedState.Prefix = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-                if (!Directory.Exists(Path.Combine(SharedState.Prefix, "SymeRio")))
+                SharedState.AppData = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+                if (!Directory.Exists(Path.Combine(SharedState.AppData, "SymeRio")))
                 {
-                    Directory.CreateDirectory(Path.Combine(SharedState.Prefix, "SymeRio"));
+                    Directory.CreateDirectory(Path.Combine(SharedState.AppData, "SymeRio"));
                 }
 
-                if (!Directory.Exists(Path.Combine(SharedState.Prefix, "SymeRio", "Display_Analyzer")))
+                if (!Directory.Exists(Path.Combine(SharedState.AppData, "SymeRio", "Display_Analyzer")))
                 {
-                    Directory.CreateDirectory(Path.Combine(SharedState.Prefix, "SymeRio", "Display_Analyzer"));
+                    Directory.CreateDirectory(Path.Combine(SharedState.AppData, "SymeRio", "Display_Analyzer"));
                 }
             }
             else
             {
-                SharedState.Prefix = Path.Combine("/usr", "local");
-                if (!Directory.Exists(Path.Combine(SharedState.Prefix, "SymeRio")))
+                SharedState.AppData = Path.Combine("/usr", "local");
+                if (!Directory.Exists(Path.Combine(SharedState.AppData, "SymeRio")))
                 {
-                    Directory.CreateDirectory(Path.Combine(SharedState.Prefix, "SymeRio"));
+                    Directory.CreateDirectory(Path.Combine(SharedState.AppData, "SymeRio"));
                 }
 
-                if (!Directory.Exists(Path.Combine(SharedState.Prefix, "SymeRio", "Display_Analyzer".ToLower())))
+                if (!Directory.Exists(Path.Combine(SharedState.AppData, "SymeRio", "Display_Analyzer".ToLower())))
                 {
-                    Directory.CreateDirectory(Path.Combine(SharedState.Prefix, "SymeRio", "Display_Analyzer".ToLower()));
+                    Directory.CreateDirectory(Path.Combine(SharedState.AppData, "SymeRio", "Display_Analyzer".ToLower()));
                 }
             }
         }
         catch
         {
             // The last folder has the same name as in the final path below: lower case where
-            // IsBusy is false.
-            SharedState.Prefix = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-            string folder = SharedState.IsBusy ? "Display_Analyzer" : "Display_Analyzer".ToLower();
-            if (!Directory.Exists(Path.Combine(SharedState.Prefix, "SymeRio")))
+            // IsWindows is false.
+            SharedState.AppData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+            string folder = SharedState.IsWindows ? "Display_Analyzer" : "Display_Analyzer".ToLower();
+            if (!Directory.Exists(Path.Combine(SharedState.AppData, "SymeRio")))
             {
-                Directory.CreateDirectory(Path.Combine(SharedState.Prefix, "SymeRio"));
+                Directory.CreateDirectory(Path.Combine(SharedState.AppData, "SymeRio"));
             }
 
-            if (!Directory.Exists(Path.Combine(SharedState.Prefix, "SymeRio", folder)))
+            if (!Directory.Exists(Path.Combine(SharedState.AppData, "SymeRio", folder)))
             {
-                Directory.CreateDirectory(Path.Combine(SharedState.Prefix, "SymeRio", folder));
+                Directory.CreateDirectory(Path.Combine(SharedState.AppData, "SymeRio", folder));
             }
         }
 
-        // From here on, Prefix points at the application folder itself. SaveSettings and
+        // From here on, AppData points at the application folder itself. SaveSettings and
         // LoadSettings keep DisplayAnalyzerIni.ini directly in it.
-        SharedState.Prefix = SharedState.IsBusy ? Path.Combine(SharedState.Prefix, "SymeRio", "Display_Analyzer") : Path.Combine(SharedState.Prefix, "SymeRio", "Display_Analyzer".ToLower());
+        SharedState.AppData = SharedState.IsWindows ? Path.Combine(SharedState.AppData, "SymeRio", "Display_Analyzer") : Path.Combine(SharedState.AppData, "SymeRio", "Display_Analyzer".ToLower());
 
         float parsed = 0f;
-        // "3.21" is parsed with the current culture, and IsReady is true only where that yields
-        // exactly 3.21, which needs '.' as the decimal separator. A culture using ',' reads '.' as
-        // a group separator and gets 321. OnEditingKeyPress uses this flag to pick which separator
-        // key it accepts.
+        // "3.21" is parsed with the current culture, and DecimalFormatDot is true only where that
+        // yields exactly 3.21, which needs '.' as the decimal separator. A culture using ',' reads
+        // '.' as a group separator and gets 321. OnEditingKeyPress uses this flag to pick which
+        // separator key it accepts.
         if (float.TryParse("3.21", out parsed))
         {
             if (parsed == 3.21f)
             {
-                SharedState.IsReady = true;
+                SharedState.DecimalFormatDot = true;
             }
             else
             {
-                SharedState.IsReady = false;
+                SharedState.DecimalFormatDot = false;
             }
         }
         else
         {
-            SharedState.IsReady = false;
+            SharedState.DecimalFormatDot = false;
         }
 
         // The overrides below must follow InitializeComponent because they touch controls it
         // creates.
         InitializeComponent();
 
-        if (!SharedState.IsBusy)
+        if (!SharedState.IsWindows)
         {
             FormBorderStyle = FormBorderStyle.FixedSingle;
             BackColor = Color.FromArgb(240, 240, 240);
@@ -211,22 +211,23 @@ public sealed partial class MainForm2 : Form
         lvCombo.Items.Add("All");
         lvCombo.SelectedIndex = 0;
         monitorWindow = new MonitorWindow(this);
-        // LoadSettings returns false when Prefix is empty, the INI file is missing or reading
-        // fails. RetryCount then gets 1000, and the file is rewritten so the next start finds one.
+        // LoadSettings returns false when AppData is empty, the INI file is missing or reading
+        // fails. CaptureTimeout then gets 1000, and the file is rewritten so the next start finds
+        // one.
         if (!LoadSettings())
         {
-            SharedState.RetryCount = 1000;
+            SharedState.CaptureTimeout = 1000;
             SaveSettings();
         }
 
         // Applied after LoadSettings so that saved values override the defaults from
         // InitializeComponent; the menu check marks are set to match.
-        cieChart.ShowPlanckianLocus = SharedState.IsEnabled;
-        muMenu.Checked = SharedState.IsEnabled;
-        cieChart.ShowWavelengths = SharedState.IsVisible;
-        xyMenu.Checked = SharedState.IsVisible;
-        cieChart.ShowReferenceLines = SharedState.IsLoaded;
-        threeDMenu.Checked = SharedState.IsLoaded;
+        cieChart.ShowPlanckianLocus = SharedState.ShowPlanckianLocus;
+        muMenu.Checked = SharedState.ShowPlanckianLocus;
+        cieChart.ShowWavelengths = SharedState.ShowWavelengths;
+        xyMenu.Checked = SharedState.ShowWavelengths;
+        cieChart.ShowReferenceLines = SharedState.ShowReferenceLines;
+        threeDMenu.Checked = SharedState.ShowReferenceLines;
         // resultTable needs exactly two columns, because RunMeasurement adds its rows as
         // name/value pairs.
         DataGridViewTextBoxColumn dataGridViewTextBoxColumn = new DataGridViewTextBoxColumn();
@@ -326,12 +327,12 @@ public sealed partial class MainForm2 : Form
         progressBar.Value = 0;
         // The total must equal the increments made in RunMeasurement and the Measure methods,
         // because setting Value past Maximum throws. Level mode adds 1 after the measure command,
-        // 1 per point and 1 after the table fill, which is Offset + 2. Segmented mode does that
-        // twice. With Offset 9 the maximum is 11, or 22 with segmentCheck.
-        progressBar.Maximum = 2 + SharedState.Offset;
+        // 1 per point and 1 after the table fill, which is FiberCount + 2. Segmented mode does that
+        // twice. With FiberCount 9 the maximum is 11, or 22 with segmentCheck.
+        progressBar.Maximum = 2 + SharedState.FiberCount;
         if (segmentCheck.Checked)
         {
-            progressBar.Maximum += SharedState.Offset + 2;
+            progressBar.Maximum += SharedState.FiberCount + 2;
         }
 
         progressBar.Visible = true;
@@ -341,13 +342,13 @@ public sealed partial class MainForm2 : Form
             cieChart.ClearMarkers();
         }
 
-        // The monitor feed is paused for the measurement: through AutoReception when IsBusy,
+        // The monitor feed is paused for the measurement: through AutoReception when IsWindows,
         // otherwise by stopping the timer. This keeps OnMonitorTimerTick from calling
         // ReceiveAllData() on the session while message boxes inside RunMeasurement pump messages.
         // The feed is resumed below only if the watch button is still checked.
         if (showWatchButton.Checked)
         {
-            if (SharedState.IsBusy)
+            if (SharedState.IsWindows)
             {
                 SharedState.CurrentSession.AutoReception = false;
             }
@@ -361,7 +362,7 @@ public sealed partial class MainForm2 : Form
 
         if (showWatchButton.Checked)
         {
-            if (SharedState.IsBusy)
+            if (SharedState.IsWindows)
             {
                 SharedState.CurrentSession.AutoReception = true;
             }
@@ -380,22 +381,22 @@ public sealed partial class MainForm2 : Form
     }
 
     /// <summary>
-    /// Measures all Offset points and fills gridValues and cellErrors. Level mode also plots the
-    /// points and fills resultTable with spread statistics. An early return skips the
+    /// Measures all FiberCount points and fills gridValues and cellErrors. Level mode also plots
+    /// the points and fills resultTable with spread statistics. An early return skips the
     /// post-measurement hook, so reportButton stays disabled.
     /// </summary>
     private void RunMeasurement()
     {
         double sumX = 0.0;
         double sumY = 0.0;
-        double sumChroma = 0.0;
+        double sumLuminance = 0.0;
         double sumXSquares = 0.0;
         double sumYSquares = 0.0;
-        double sumChromaSquares = 0.0;
-        // The start values make the first chroma replace the minimum. The maximum starts at 0, so
-        // with no positive chroma it stays 0 and the ratio row gets the placeholder.
-        double minChroma = 9E+99;
-        double maxChroma = 0.0;
+        double sumLuminanceSquares = 0.0;
+        // The start values make the first luminance replace the minimum. The maximum starts at 0, so
+        // with no positive luminance it stays 0 and the ratio row gets the placeholder.
+        double minLuminance = 9E+99;
+        double maxLuminance = 0.0;
         int count = 0;
         string reply = string.Empty;
         string command;
@@ -414,7 +415,7 @@ public sealed partial class MainForm2 : Form
             return;
         }
 
-        // countAvg is limited to 1..60. The same value becomes Scale, which multiplies the
+        // countAvg is limited to 1..60. The same value becomes Averages, which multiplies the
         // measurement timeout.
         if (!SharedState.SendCommand(ref SharedState.CurrentSession, "CG276/SET_AVERAGE=" + countAvg.Value.ToString("0"), ref reply, 100))
         {
@@ -422,10 +423,10 @@ public sealed partial class MainForm2 : Form
             return;
         }
 
-        SharedState.Scale = Convert.ToInt32(countAvg.Value);
-        // Pre-measurement hook (IsLocked, Caption). If it is enabled and any command fails or is
-        // declined, nothing is measured.
-        if (!RunExternal(SharedState.IsLocked, SharedState.Caption))
+        SharedState.Averages = Convert.ToInt32(countAvg.Value);
+        // Pre-measurement hook (StartCommandEnabled, StartCommand). If it is enabled and any
+        // command fails or is declined, nothing is measured.
+        if (!RunExternal(SharedState.StartCommandEnabled, SharedState.StartCommand))
         {
             return;
         }
@@ -451,13 +452,13 @@ public sealed partial class MainForm2 : Form
                 return;
             }
 
-            for (int i = 0; i < SharedState.Offset; i++)
+            for (int i = 0; i < SharedState.FiberCount; i++)
             {
-                cellErrors[i, (int)columnIndex["GUID"]] = measurements[i].IsSet || measurements[i].IsActive;
+                cellErrors[i, (int)columnIndex["GUID"]] = measurements[i].IsUnderrange || measurements[i].IsOverrange;
                 // gridValues is written by DisplayIndex, while cellErrors and CellValueNeeded use
                 // the column's Index. They agree only while columns keep the order they were added
                 // in. That holds because table does not allow column reordering.
-                gridValues[i, table.Columns["GUID"].DisplayIndex] = measurements[i].Duration.ToString() + " " + measurements[i].Tag;
+                gridValues[i, table.Columns["GUID"].DisplayIndex] = measurements[i].Luminance.ToString() + " " + measurements[i].LuminanceUnits;
             }
 
             progressBar.Value += 1;
@@ -471,14 +472,14 @@ public sealed partial class MainForm2 : Form
                 return;
             }
 
-            for (int i = 0; i < SharedState.Offset; i++)
+            for (int i = 0; i < SharedState.FiberCount; i++)
             {
-                cellErrors[i, (int)columnIndex["wx-wy"]] = measurements[i].IsSet || measurements[i].IsActive;
-                gridValues[i, table.Columns["wx-wy"].DisplayIndex] = measurements[i].Duration.ToString() + " " + measurements[i].Tag;
+                cellErrors[i, (int)columnIndex["wx-wy"]] = measurements[i].IsUnderrange || measurements[i].IsOverrange;
+                gridValues[i, table.Columns["wx-wy"].DisplayIndex] = measurements[i].Luminance.ToString() + " " + measurements[i].LuminanceUnits;
             }
 
             progressBar.Value += 1;
-            for (int i = 0; i < SharedState.Offset; i++)
+            for (int i = 0; i < SharedState.FiberCount; i++)
             {
                 // Point numbers in device queries are 1-based: row i asks for point i + 1.
                 if (!SharedState.SendCommand(ref SharedState.CurrentSession, "CG276/GET_ENERGY? WXWY " + (i + 1).ToString("0"), ref reply, 100))
@@ -503,45 +504,45 @@ public sealed partial class MainForm2 : Form
                 return;
             }
 
-            for (int i = 0; i < SharedState.Offset; i++)
+            for (int i = 0; i < SharedState.FiberCount; i++)
             {
-                // A point is flagged when its reply reported LV (IsSet) or CA OVERFLOW (IsActive);
-                // the whole row is then painted.
-                bool failed = measurements[i].IsSet || measurements[i].IsActive;
+                // A point is flagged when its reply reported LV (IsUnderrange) or CA OVERFLOW
+                // (IsOverrange); the whole row is then painted.
+                bool failed = measurements[i].IsUnderrange || measurements[i].IsOverrange;
                 cellErrors[i, (int)columnIndex["Gamma"]] = failed;
                 cellErrors[i, (int)columnIndex["CCT"]] = failed;
                 cellErrors[i, (int)columnIndex["Mode"]] = failed;
                 cellErrors[i, (int)columnIndex["GUID"]] = failed;
                 cellErrors[i, (int)columnIndex["wx-wy"]] = failed;
                 cellErrors[i, (int)columnIndex["duv"]] = failed;
-                gridValues[i, table.Columns["Gamma"].DisplayIndex] = measurements[i].OffsetX;
-                gridValues[i, table.Columns["CCT"].DisplayIndex] = measurements[i].OffsetY;
-                gridValues[i, table.Columns["Mode"].DisplayIndex] = measurements[i].Duration.ToString() + " " + measurements[i].Tag;
-                cieChart.AddMarker(measurements[i].OffsetX, measurements[i].OffsetY, true);
-                sumXSquares += Math.Pow(measurements[i].OffsetX, 2.0);
-                sumX += measurements[i].OffsetX;
-                sumYSquares += Math.Pow(measurements[i].OffsetY, 2.0);
-                sumY += measurements[i].OffsetY;
-                // chroma comes from ParseNumericStrWithUnits applied to the same Duration/Tag text
-                // shown in the Mode column.
-                double chroma = SharedState.ParseNumericStrWithUnits(measurements[i].Duration.ToString() + " " + measurements[i].Tag);
-                sumChromaSquares += Math.Pow(chroma, 2.0);
-                sumChroma += chroma;
-                if (chroma < minChroma)
+                gridValues[i, table.Columns["Gamma"].DisplayIndex] = measurements[i].X;
+                gridValues[i, table.Columns["CCT"].DisplayIndex] = measurements[i].Y;
+                gridValues[i, table.Columns["Mode"].DisplayIndex] = measurements[i].Luminance.ToString() + " " + measurements[i].LuminanceUnits;
+                cieChart.AddMarker(measurements[i].X, measurements[i].Y, true);
+                sumXSquares += Math.Pow(measurements[i].X, 2.0);
+                sumX += measurements[i].X;
+                sumYSquares += Math.Pow(measurements[i].Y, 2.0);
+                sumY += measurements[i].Y;
+                // luminance comes from ParseNumericStrWithUnits applied to the same
+                // Luminance/LuminanceUnits text shown in the Mode column.
+                double luminance = SharedState.ParseNumericStrWithUnits(measurements[i].Luminance.ToString() + " " + measurements[i].LuminanceUnits);
+                sumLuminanceSquares += Math.Pow(luminance, 2.0);
+                sumLuminance += luminance;
+                if (luminance < minLuminance)
                 {
-                    minChroma = chroma;
+                    minLuminance = luminance;
                 }
 
-                if (chroma > maxChroma)
+                if (luminance > maxLuminance)
                 {
-                    maxChroma = chroma;
+                    maxLuminance = luminance;
                 }
 
                 count++;
-                // With IsDirty set, one record per point is appended. Commas become '.' so a
+                // With LoggingEnabled set, one record per point is appended. Commas become '.' so a
                 // decimal-comma culture adds no fields: 0,3127 is written as 0.3127. A failed
                 // append stops before the statistics.
-                if (SharedState.IsDirty && !AppendLog(measurements[i].OffsetX.ToString().Replace(',', '.') + "," + measurements[i].OffsetY.ToString().Replace(',', '.') + "," + measurements[i].Duration.ToString().Replace(',', '.') + ", " + measurements[i].Tag.Replace(',', '.') + "\r\n"))
+                if (SharedState.LoggingEnabled && !AppendLog(measurements[i].X.ToString().Replace(',', '.') + "," + measurements[i].Y.ToString().Replace(',', '.') + "," + measurements[i].Luminance.ToString().Replace(',', '.') + ", " + measurements[i].LuminanceUnits.Replace(',', '.') + "\r\n"))
                 {
                     MessageBox.Show("發生不正確錯誤", "發生錯誤訊息", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     return;
@@ -550,18 +551,17 @@ public sealed partial class MainForm2 : Form
 
             table.Refresh();
             progressBar.Value += 1;
-            // Turns the sums into the mean and the population variance, E[x²] − mean². Example
-            // with x = 0.30 and 0.32: the mean is 0.31 and E[x²] is 0.0962, so the variance is
-            // 0.0001. The rows then show 0.01 and 100 · 0.01 / 0.31 = 3.23. With Offset 0, count
-            // is 0, the divisions give NaN, and the zero checks below do not match NaN. When all
-            // values are equal, rounding can leave a tiny negative variance, and Sqrt then returns
-            // NaN.
+            // Turns the sums into the mean and the population variance, E[x²] − mean². Example with
+            // x = 0.30 and 0.32: the mean is 0.31 and E[x²] is 0.0962, so the variance is 0.0001.
+            // The rows then show 0.01 and 100 · 0.01 / 0.31 = 3.23. With FiberCount 0, count is 0,
+            // the divisions give NaN, and the zero checks below do not match NaN. When all values
+            // are equal, rounding can leave a tiny negative variance, and Sqrt then returns NaN.
             sumX /= count;
             sumXSquares = sumXSquares / count - Math.Pow(sumX, 2.0);
             sumY /= count;
             sumYSquares = sumYSquares / count - Math.Pow(sumY, 2.0);
-            sumChroma /= count;
-            sumChromaSquares = sumChromaSquares / count - Math.Pow(sumChroma, 2.0);
+            sumLuminance /= count;
+            sumLuminanceSquares = sumLuminanceSquares / count - Math.Pow(sumLuminance, 2.0);
             // A zero mean would divide by zero in the percentage, so both rows get placeholder
             // text instead.
             if (sumX == 0.0)
@@ -586,23 +586,23 @@ public sealed partial class MainForm2 : Form
                 resultTable.Rows.Add(new object[] { "m_yAvgSigmaPercent", Math.Round(100.0 * Math.Sqrt(sumYSquares) / sumY, 2).ToString() });
             }
 
-            if (sumChroma == 0.0)
+            if (sumLuminance == 0.0)
             {
                 resultTable.Rows.Add(new object[] { "maxChrominanceError", "無量" });
                 resultTable.Rows.Add(new object[] { "maxChrominanceErrorPercent", "無量" });
             }
             else
             {
-                resultTable.Rows.Add(new object[] { "maxChrominanceError", Math.Round(Math.Sqrt(sumChromaSquares), 4).ToString() });
-                resultTable.Rows.Add(new object[] { "maxChrominanceErrorPercent", Math.Round(100.0 * Math.Sqrt(sumChromaSquares) / sumChroma, 2).ToString() });
+                resultTable.Rows.Add(new object[] { "maxChrominanceError", Math.Round(Math.Sqrt(sumLuminanceSquares), 4).ToString() });
+                resultTable.Rows.Add(new object[] { "maxChrominanceErrorPercent", Math.Round(100.0 * Math.Sqrt(sumLuminanceSquares) / sumLuminance, 2).ToString() });
             }
 
-            resultTable.Rows.Add(new object[] { "Min. mu2'v'", minChroma.ToString("0.0000") });
-            resultTable.Rows.Add(new object[] { "max mu2'v'", maxChroma.ToString("0.0000") });
+            resultTable.Rows.Add(new object[] { "Min. mu2'v'", minLuminance.ToString("0.0000") });
+            resultTable.Rows.Add(new object[] { "max mu2'v'", maxLuminance.ToString("0.0000") });
             // Shown as a percentage: a min of 0.95 and a max of 1.00 give 95.0.
-            if (maxChroma > 0.0)
+            if (maxLuminance > 0.0)
             {
-                resultTable.Rows.Add(new object[] { "Min./Max. mu2'v'", Math.Round(100.0 * (minChroma / maxChroma), 1).ToString() });
+                resultTable.Rows.Add(new object[] { "Min./Max. mu2'v'", Math.Round(100.0 * (minLuminance / maxLuminance), 1).ToString() });
             }
             else
             {
@@ -615,9 +615,9 @@ public sealed partial class MainForm2 : Form
             resultTable.ScrollBars = ScrollBars.Vertical;
         }
 
-        // Post-measurement hook (IsHidden, Comment). Reports are enabled only if it succeeds or is
-        // switched off.
-        if (RunExternal(SharedState.IsHidden, SharedState.Comment))
+        // Post-measurement hook (EndCommandEnabled, EndCommand). Reports are enabled only if it
+        // succeeds or is switched off.
+        if (RunExternal(SharedState.EndCommandEnabled, SharedState.EndCommand))
         {
             reportButton.Enabled = true;
         }
@@ -720,9 +720,9 @@ public sealed partial class MainForm2 : Form
             }
         }
 
-        // IsReady means '.' is the decimal separator, so '.' is accepted; otherwise ',' is.
-        // Characters at or below 0x1B, such as Backspace, always pass this check.
-        if (SharedState.IsReady)
+        // DecimalFormatDot means '.' is the decimal separator, so '.' is accepted; otherwise ','
+        // is. Characters at or below 0x1B, such as Backspace, always pass this check.
+        if (SharedState.DecimalFormatDot)
         {
             if ((e.KeyChar < '0' || e.KeyChar > '9') && e.KeyChar > '\u001b' && e.KeyChar != '.')
             {
@@ -753,7 +753,7 @@ public sealed partial class MainForm2 : Form
 
     /// <summary>
     /// Finds devices and lets the user pick one if several answer. It then queries the device's
-    /// settings and builds the grid columns, arrays and rows for Offset points. Every path that
+    /// settings and builds the grid columns, arrays and rows for FiberCount points. Every path that
     /// misses the successful return ends at the message below, including a cancelled choice.
     /// </summary>
     private void OnStartClick(object sender, EventArgs e)
@@ -773,15 +773,15 @@ public sealed partial class MainForm2 : Form
             return;
         }
 
-        // One entry per device found, each with an empty Owner. Entries whose Owner is still empty
-        // after the worker threads finish are dropped.
+        // One entry per device found, each with an empty Hardware. Entries whose Hardware is still
+        // empty after the worker threads finish are dropped.
         SharedState.Items = new List<SharedState.StoredItem>();
         for (int i = 0; i < SharedState.CurrentSession.PortsAvailable.Count; i++)
         {
             SharedState.StoredItem item = default(SharedState.StoredItem);
-            item.Key = SharedState.CurrentSession.PortsAvailable[i].Name;
-            item.Owner = string.Empty;
-            item.Version = 0;
+            item.PortName = SharedState.CurrentSession.PortsAvailable[i].Name;
+            item.Hardware = string.Empty;
+            item.BaudRate = 0;
             SharedState.Items.Add(item);
         }
 
@@ -804,7 +804,7 @@ public sealed partial class MainForm2 : Form
         // Entries are removed in reverse so that RemoveAt does not shift entries not yet visited.
         for (int i = SharedState.Items.Count() - 1; i >= 0; i--)
         {
-            if (SharedState.Items[i].Owner == string.Empty)
+            if (SharedState.Items[i].Hardware == string.Empty)
             {
                 SharedState.Items.RemoveAt(i);
             }
@@ -819,7 +819,7 @@ public sealed partial class MainForm2 : Form
                 ChoiceDialog choiceDialog = new ChoiceDialog();
                 for (int i = 0; i < SharedState.Items.Count(); i++)
                 {
-                    choiceDialog.AddDevToList(SharedState.Items[i].Path + " @ " + SharedState.Items[i].Key);
+                    choiceDialog.AddDevToList(SharedState.Items[i].SerialNumber + " @ " + SharedState.Items[i].PortName);
                 }
 
                 if (choiceDialog.ShowDialog(this) == DialogResult.Cancel)
@@ -828,47 +828,47 @@ public sealed partial class MainForm2 : Form
                 }
                 else
                 {
-                    // With several devices, the chosen index is read from LockHandle after the
+                    // With several devices, the chosen index is read from SelectedDevice after the
                     // dialog closes; with one device, index 0 is used.
-                    selected = (int)SharedState.LockHandle;
+                    selected = (int)SharedState.SelectedDevice;
                 }
             }
 
             if (!cancelled)
             {
-                SharedState.Footer = SharedState.Items[selected].Description;
-                SharedState.Offset = SharedState.Items[selected].Size;
-                SharedState.UserName = SharedState.Items[selected].Owner;
-                SharedState.ServerAddress = SharedState.Items[selected].Path;
-                SharedState.ApiKey = SharedState.Items[selected].Key;
+                SharedState.ResponseFormat = SharedState.Items[selected].ResponseFormat;
+                SharedState.FiberCount = SharedState.Items[selected].FiberCount;
+                SharedState.Hardware = SharedState.Items[selected].Hardware;
+                SharedState.SerialNumber = SharedState.Items[selected].SerialNumber;
+                SharedState.PortName = SharedState.Items[selected].PortName;
                 statusLabel.Text = "量測";
-                if (SharedState.CurrentSession.OpenPort(SharedState.ApiKey, SharedState.Items[selected].Version))
+                if (SharedState.CurrentSession.OpenPort(SharedState.PortName, SharedState.Items[selected].BaudRate))
                 {
                     // If this query fails, reply still holds its previous text, and that text is
                     // parsed below.
                     if (!SharedState.SendCommand(ref SharedState.CurrentSession, "CG276/GET_DEV_MODE", ref reply, 100))
                     {
-                        SharedState.Index = 1;
+                        SharedState.ExposureFactor = 1;
                     }
 
-                    // int.TryParse sets Index to 0 on failure, so it is reset to 1. Index
-                    // multiplies the measurement timeout, and 0 would leave only the RetryCount
-                    // floor.
-                    if (!int.TryParse(reply, out SharedState.Index))
+                    // int.TryParse sets ExposureFactor to 0 on failure, so it is reset to 1.
+                    // ExposureFactor multiplies the measurement timeout, and 0 would leave only the
+                    // CaptureTimeout floor.
+                    if (!int.TryParse(reply, out SharedState.ExposureFactor))
                     {
-                        SharedState.Index = 1;
+                        SharedState.ExposureFactor = 1;
                     }
 
                     if (SharedState.SendCommand(ref SharedState.CurrentSession, "CG276/GET_AVERAGE", ref reply, 100))
                     {
-                        if (!int.TryParse(reply, out SharedState.Scale))
+                        if (!int.TryParse(reply, out SharedState.Averages))
                         {
-                            SharedState.Scale = 1;
+                            SharedState.Averages = 1;
                         }
 
                         // NumericUpDown throws when Value is outside its 1..60 range. A reply such
                         // as 0 or 61 therefore ends this handler with an exception.
-                        countAvg.Value = SharedState.Scale;
+                        countAvg.Value = SharedState.Averages;
                     }
 
                     // Mode selects which command RunMeasurement, F12 and OnViewDataClick send, and
@@ -885,15 +885,15 @@ public sealed partial class MainForm2 : Form
                         }
                     }
 
-                    // Generation is the index (0..9) of the LV menu item shown in bold.
+                    // CalibrationSet is the index (0..9) of the LV menu item shown in bold.
                     if (SharedState.SendCommand(ref SharedState.CurrentSession, "CG276/GET_LV_LANGUAGE", ref reply, 100))
                     {
-                        if (!int.TryParse(reply, out SharedState.Generation))
+                        if (!int.TryParse(reply, out SharedState.CalibrationSet))
                         {
-                            SharedState.Generation = 0;
+                            SharedState.CalibrationSet = 0;
                         }
 
-                        levelLabel.Text = "LV = " + SharedState.Generation;
+                        levelLabel.Text = "LV = " + SharedState.CalibrationSet;
                     }
 
                     // Column 0 is NO, the 1-based row number. The six measurement columns follow
@@ -933,8 +933,8 @@ public sealed partial class MainForm2 : Form
                         columnIndex.Add(table.Columns[i].Name, i);
                     }
 
-                    cellErrors = new bool[SharedState.Offset, table.Columns.Count];
-                    for (int row = 0; row < SharedState.Offset; row++)
+                    cellErrors = new bool[SharedState.FiberCount, table.Columns.Count];
+                    for (int row = 0; row < SharedState.FiberCount; row++)
                     {
                         for (int col = 0; col < table.Columns.Count; col++)
                         {
@@ -942,8 +942,8 @@ public sealed partial class MainForm2 : Form
                         }
                     }
 
-                    gridValues = new object[SharedState.Offset, table.Columns.Count];
-                    for (int row = 0; row < SharedState.Offset; row++)
+                    gridValues = new object[SharedState.FiberCount, table.Columns.Count];
+                    for (int row = 0; row < SharedState.FiberCount; row++)
                     {
                         gridValues[row, 0] = (row + 1).ToString();
                         gridValues[row, (int)columnIndex["Gamma"]] = 0.1f;
@@ -956,7 +956,7 @@ public sealed partial class MainForm2 : Form
 
                     // In virtual mode, each added row pulls its cells from gridValues once
                     // gridReady is set and the grid is refreshed.
-                    for (int row = 0; row < SharedState.Offset; row++)
+                    for (int row = 0; row < SharedState.FiberCount; row++)
                     {
                         table.Rows.Add();
                     }
@@ -965,9 +965,9 @@ public sealed partial class MainForm2 : Form
                     table.Invalidate();
                     table.Refresh();
                     statusLabel.Text = "[ 停止 ]";
-                    modelLabel.Text = "序列： " + SharedState.UserName;
-                    speedLabel.Text = "型號： " + SharedState.ServerAddress;
-                    portLabel.Text = SharedState.ApiKey;
+                    modelLabel.Text = "序列： " + SharedState.Hardware;
+                    speedLabel.Text = "型號： " + SharedState.SerialNumber;
+                    portLabel.Text = SharedState.PortName;
                     if (SharedState.SendCommand(ref SharedState.CurrentSession, "CG276/GET_PANEL_MODE", ref reply, 1200))
                     {
                         // Substring drops the last three characters of the reply; a reply shorter
@@ -979,7 +979,7 @@ public sealed partial class MainForm2 : Form
                     }
 
                     // measurements must exist before OnPlayClick runs.
-                    measurements = new SharedState.Measurement[SharedState.Offset];
+                    measurements = new SharedState.Measurement[SharedState.FiberCount];
                     if (monitorWindow.Visible)
                     {
                         monitorWindow.Enabled = true;
@@ -993,7 +993,7 @@ public sealed partial class MainForm2 : Form
                     Focus();
                     if (showWatchButton.Checked)
                     {
-                        if (SharedState.IsBusy)
+                        if (SharedState.IsWindows)
                         {
                             SharedState.CurrentSession.ReceiverHandler = new SerialDataReceivedEventHandler(OnSerialDataReceived);
                             SharedState.CurrentSession.AutoReception = true;
@@ -1024,8 +1024,8 @@ public sealed partial class MainForm2 : Form
     }
 
     /// <summary>
-    /// Pauses the monitor feed before ClosePort(). Clearing measured stops the error colours. Rows and
-    /// columns are removed so the next start can add columns with the same names. The form is
+    /// Pauses the monitor feed before ClosePort(). Clearing measured stops the error colours. Rows
+    /// and columns are removed so the next start can add columns with the same names. The form is
     /// re-enabled even after an exception.
     /// </summary>
     private void OnStopClick(object sender, EventArgs e)
@@ -1036,7 +1036,7 @@ public sealed partial class MainForm2 : Form
             Enabled = false;
             if (showWatchButton.Checked)
             {
-                if (SharedState.IsBusy)
+                if (SharedState.IsWindows)
                 {
                     SharedState.CurrentSession.AutoReception = false;
                 }
@@ -1078,7 +1078,8 @@ public sealed partial class MainForm2 : Form
     }
 
     /// <summary>
-    /// Pauses and resumes the monitor feed around SharedState.DarkCalibration(), as OnPlayClick does.
+    /// Pauses and resumes the monitor feed around SharedState.DarkCalibration(), as OnPlayClick
+    /// does.
     /// </summary>
     private void OnZeroClick(object sender, EventArgs e)
     {
@@ -1088,7 +1089,7 @@ public sealed partial class MainForm2 : Form
         progressBar.Style = ProgressBarStyle.Marquee;
         if (showWatchButton.Checked)
         {
-            if (SharedState.IsBusy)
+            if (SharedState.IsWindows)
             {
                 SharedState.CurrentSession.AutoReception = false;
             }
@@ -1101,7 +1102,7 @@ public sealed partial class MainForm2 : Form
         SharedState.DarkCalibration();
         if (showWatchButton.Checked)
         {
-            if (SharedState.IsBusy)
+            if (SharedState.IsWindows)
             {
                 SharedState.CurrentSession.AutoReception = true;
             }
@@ -1142,13 +1143,13 @@ public sealed partial class MainForm2 : Form
     private void OnMuMenuClick(object sender, EventArgs e)
     {
         cieChart.ShowPlanckianLocus = muMenu.Checked;
-        SharedState.IsEnabled = muMenu.Checked;
+        SharedState.ShowPlanckianLocus = muMenu.Checked;
     }
 
     private void OnXyMenuClick(object sender, EventArgs e)
     {
         cieChart.ShowWavelengths = xyMenu.Checked;
-        SharedState.IsVisible = xyMenu.Checked;
+        SharedState.ShowWavelengths = xyMenu.Checked;
     }
 
     private void OnClearLineMenuClick(object sender, EventArgs e)
@@ -1159,7 +1160,7 @@ public sealed partial class MainForm2 : Form
     private void OnThreeDMenuClick(object sender, EventArgs e)
     {
         cieChart.ShowReferenceLines = threeDMenu.Checked;
-        SharedState.IsLoaded = threeDMenu.Checked;
+        SharedState.ShowReferenceLines = threeDMenu.Checked;
     }
 
     /// <summary>
@@ -1215,8 +1216,8 @@ public sealed partial class MainForm2 : Form
 
     /// <summary>
     /// Starts one measurement, waits for it, then reads two replies per point: query 1 gives
-    /// OffsetX/OffsetY and query 3 gives Duration/Tag. It returns false on a timeout, a failure or
-    /// a failed query, keeping the points read so far. The progress bar advances by 1 + Offset.
+    /// X/Y and query 3 gives Luminance/LuminanceUnits. It returns false on a timeout, a failure or
+    /// a failed query, keeping the points read so far. The progress bar advances by 1 + FiberCount.
     /// </summary>
     private bool MeasureLevel(ref ToolStripProgressBar toolStripProgressBar, int level)
     {
@@ -1227,11 +1228,11 @@ public sealed partial class MainForm2 : Form
         bool tooLow = false;
         statusLabel.Text = "量測中";
         string command = "CG276/START_MEASURE=1";
-        // Timeout = 1500 · Index · Scale. For level > 0 it is scaled by 2^(2 − level), and it is
-        // never below RetryCount. Example with Index 1 and Scale 4: the base is 6000. Level 1
-        // gives 12000, level 3 gives 3000, and level 5 gives 750, which the default RetryCount of
-        // 1000 raises to 1000.
-        int timeout = 1500 * SharedState.Index * SharedState.Scale;
+        // Timeout = 1500 · ExposureFactor · Averages. For level > 0 it is scaled by 2^(2 − level),
+        // and it is never below CaptureTimeout. Example with ExposureFactor 1 and Averages 4: the
+        // base is 6000. Level 1 gives 12000, level 3 gives 3000, and level 5 gives 750, which the
+        // default CaptureTimeout of 1000 raises to 1000.
+        int timeout = 1500 * SharedState.ExposureFactor * SharedState.Averages;
         if (level > 0)
         {
             // The level digit is appended to the command, e.g. level 2 gives
@@ -1240,14 +1241,14 @@ public sealed partial class MainForm2 : Form
             timeout = (int)Math.Round(timeout * (float)Math.Pow(2.0, 2 - level));
         }
 
-        if (timeout < SharedState.RetryCount)
+        if (timeout < SharedState.CaptureTimeout)
         {
-            timeout = SharedState.RetryCount;
+            timeout = SharedState.CaptureTimeout;
         }
 
         toolStripProgressBar.Style = ProgressBarStyle.Marquee;
         SharedState.CurrentSession.SendCommand(command);
-        result = SharedState.CurrentSession.ReceiveData(timeout, 0, SharedState.Footer, false);
+        result = SharedState.CurrentSession.ReceiveData(timeout, 0, SharedState.ResponseFormat, false);
         toolStripProgressBar.Style = ProgressBarStyle.Continuous;
         // A wait that used up the whole timeout is treated as a timeout.
         if (result.Elapsed >= timeout)
@@ -1275,15 +1276,15 @@ public sealed partial class MainForm2 : Form
 
         toolStripProgressBar.Value++;
         statusLabel.Text = "讀取資料";
-        for (int i = 0; i < SharedState.Offset; i++)
+        for (int i = 0; i < SharedState.FiberCount; i++)
         {
             // Each point is reset first, so a flagged or unparsable reply leaves zeros plus the
             // flags.
-            measurements[i].OffsetX = measurements[i].OffsetY = 0f;
-            measurements[i].Duration = 0.0;
-            measurements[i].Tag = string.Empty;
-            measurements[i].IsSet = false;
-            measurements[i].IsActive = false;
+            measurements[i].X = measurements[i].Y = 0f;
+            measurements[i].Luminance = 0.0;
+            measurements[i].LuminanceUnits = string.Empty;
+            measurements[i].IsUnderrange = false;
+            measurements[i].IsOverrange = false;
             string query = "CG276/GET_XYZLV? 1 " + (i + 1).ToString("0");
             if (!SharedState.SendCommand(ref SharedState.CurrentSession, query, ref reply, 300))
             {
@@ -1293,12 +1294,12 @@ public sealed partial class MainForm2 : Form
 
             if (reply.IndexOf("LV") != -1)
             {
-                measurements[i].IsSet = true;
+                measurements[i].IsUnderrange = true;
                 tooLow = true;
             }
             else if (reply.IndexOf("CA OVERFLOW") != -1)
             {
-                measurements[i].IsActive = true;
+                measurements[i].IsOverrange = true;
                 overflow = true;
             }
             else
@@ -1306,14 +1307,14 @@ public sealed partial class MainForm2 : Form
                 // Replies are split on spaces and need at least two fields; a reply without a
                 // space makes array[1] throw.
                 array = reply.Split(' ');
-                if (!float.TryParse(SharedState.FormatDecimal(array[0]), out measurements[i].OffsetX))
+                if (!float.TryParse(SharedState.FormatDecimal(array[0]), out measurements[i].X))
                 {
-                    measurements[i].OffsetX = 0f;
+                    measurements[i].X = 0f;
                 }
 
-                if (!float.TryParse(SharedState.FormatDecimal(array[1]), out measurements[i].OffsetY))
+                if (!float.TryParse(SharedState.FormatDecimal(array[1]), out measurements[i].Y))
                 {
-                    measurements[i].OffsetY = 0f;
+                    measurements[i].Y = 0f;
                 }
             }
 
@@ -1329,25 +1330,25 @@ public sealed partial class MainForm2 : Form
 
             if (reply.IndexOf("LV") != -1)
             {
-                measurements[i].IsSet = true;
+                measurements[i].IsUnderrange = true;
                 tooLow = true;
             }
             else if (reply.IndexOf("CA OVERFLOW") != -1)
             {
-                measurements[i].IsActive = true;
+                measurements[i].IsOverrange = true;
                 overflow = true;
             }
             else
             {
                 array = reply.Split(' ');
-                if (!double.TryParse(SharedState.FormatDecimal(array[0]), out measurements[i].Duration))
+                if (!double.TryParse(SharedState.FormatDecimal(array[0]), out measurements[i].Luminance))
                 {
-                    measurements[i].Duration = 0.0;
+                    measurements[i].Luminance = 0.0;
                 }
 
                 // Each K becomes 000, e.g. 65K becomes 65000.
                 array[1] = array[1].Replace("K", "000");
-                measurements[i].Tag = array[1].Replace("K", "000");
+                measurements[i].LuminanceUnits = array[1].Replace("K", "000");
             }
 
             toolStripProgressBar.Value++;
@@ -1378,7 +1379,7 @@ public sealed partial class MainForm2 : Form
 
     /// <summary>
     /// Works like MeasureLevel without a level; first selects START_MEASURE=1 or =0. The timeout is
-    /// 1500 · Index · Scale with the RetryCount floor. Only query 3 is read, so OffsetX/OffsetY
+    /// 1500 · ExposureFactor · Averages with the CaptureTimeout floor. Only query 3 is read, so X/Y
     /// stay 0.
     /// </summary>
     private bool MeasureSegment(ref ToolStripProgressBar toolStripProgressBar, bool first)
@@ -1399,15 +1400,15 @@ public sealed partial class MainForm2 : Form
             command = "CG276/START_MEASURE=0";
         }
 
-        int timeout = 1500 * SharedState.Index * SharedState.Scale;
-        if (timeout < SharedState.RetryCount)
+        int timeout = 1500 * SharedState.ExposureFactor * SharedState.Averages;
+        if (timeout < SharedState.CaptureTimeout)
         {
-            timeout = SharedState.RetryCount;
+            timeout = SharedState.CaptureTimeout;
         }
 
         toolStripProgressBar.Style = ProgressBarStyle.Marquee;
         SharedState.CurrentSession.SendCommand(command);
-        result = SharedState.CurrentSession.ReceiveData(timeout, 0, SharedState.Footer, false);
+        result = SharedState.CurrentSession.ReceiveData(timeout, 0, SharedState.ResponseFormat, false);
         toolStripProgressBar.Style = ProgressBarStyle.Continuous;
         if (result.Elapsed >= timeout)
         {
@@ -1432,13 +1433,13 @@ public sealed partial class MainForm2 : Form
 
         toolStripProgressBar.Value++;
         statusLabel.Text = "讀取資料";
-        for (int i = 0; i < SharedState.Offset; i++)
+        for (int i = 0; i < SharedState.FiberCount; i++)
         {
-            measurements[i].OffsetX = measurements[i].OffsetY = 0f;
-            measurements[i].Duration = 0.0;
-            measurements[i].Tag = string.Empty;
-            measurements[i].IsSet = false;
-            measurements[i].IsActive = false;
+            measurements[i].X = measurements[i].Y = 0f;
+            measurements[i].Luminance = 0.0;
+            measurements[i].LuminanceUnits = string.Empty;
+            measurements[i].IsUnderrange = false;
+            measurements[i].IsOverrange = false;
             string query = "CG276/GET_XYZLV? 3 " + (i + 1).ToString("0");
             if (!SharedState.SendCommand(ref SharedState.CurrentSession, query, ref reply, 300))
             {
@@ -1448,24 +1449,24 @@ public sealed partial class MainForm2 : Form
 
             if (reply.IndexOf("LV") != -1)
             {
-                measurements[i].IsSet = true;
+                measurements[i].IsUnderrange = true;
                 tooLow = true;
             }
             else if (reply.IndexOf("CA OVERFLOW") != -1)
             {
-                measurements[i].IsActive = true;
+                measurements[i].IsOverrange = true;
                 overflow = true;
             }
             else
             {
                 array = reply.Split(' ');
-                if (!double.TryParse(array[0], out measurements[i].Duration))
+                if (!double.TryParse(array[0], out measurements[i].Luminance))
                 {
-                    measurements[i].Duration = 0.0;
+                    measurements[i].Luminance = 0.0;
                 }
 
                 array[1] = array[1].Replace("K", "000");
-                measurements[i].Tag = array[1].Replace("K", "000");
+                measurements[i].LuminanceUnits = array[1].Replace("K", "000");
             }
 
             toolStripProgressBar.Value++;
@@ -1495,17 +1496,17 @@ public sealed partial class MainForm2 : Form
 
     /// <summary>
     /// Rewrites the whole INI file. The keys must match LoadSettings, which reads them by name in
-    /// any order. Returns false when Prefix is empty or writing fails.
+    /// any order. Returns false when AppData is empty or writing fails.
     /// </summary>
     public bool SaveSettings()
     {
-        if (SharedState.Prefix.Length > 0)
+        if (SharedState.AppData.Length > 0)
         {
             try
             {
-                using (StreamWriter streamWriter = new StreamWriter(Path.Combine(SharedState.Prefix, "DisplayAnalyzerIni.ini")))
+                using (StreamWriter streamWriter = new StreamWriter(Path.Combine(SharedState.AppData, "DisplayAnalyzerIni.ini")))
                 {
-                    streamWriter.WriteLine("m_interval=" + SharedState.RetryCount);
+                    streamWriter.WriteLine("m_interval=" + SharedState.CaptureTimeout);
                     // 0 is written for Primary, and LoadSettings maps 0 back to Primary, so change
                     // both together.
                     if (SharedState.Mode == SharedState.DisplayMode.Primary)
@@ -1517,7 +1518,7 @@ public sealed partial class MainForm2 : Form
                         streamWriter.WriteLine("m_blUseCA210=1");
                     }
 
-                    if (SharedState.IsDirty)
+                    if (SharedState.LoggingEnabled)
                     {
                         streamWriter.WriteLine("m_blUseDebugMode=1");
                     }
@@ -1526,8 +1527,8 @@ public sealed partial class MainForm2 : Form
                         streamWriter.WriteLine("m_blUseDebugMode=0");
                     }
 
-                    streamWriter.WriteLine("m_logFile=" + SharedState.Label);
-                    if (SharedState.IsLocked)
+                    streamWriter.WriteLine("m_logFile=" + SharedState.LoggingPath);
+                    if (SharedState.StartCommandEnabled)
                     {
                         streamWriter.WriteLine("m_blUseLogFile=1");
                     }
@@ -1536,8 +1537,8 @@ public sealed partial class MainForm2 : Form
                         streamWriter.WriteLine("m_blUseLogFile=0");
                     }
 
-                    streamWriter.WriteLine("m_logFilePath=" + SharedState.Caption);
-                    if (SharedState.IsSelected)
+                    streamWriter.WriteLine("m_logFilePath=" + SharedState.StartCommand);
+                    if (SharedState.ContrastOnCommandEnabled)
                     {
                         streamWriter.WriteLine("m_blUseLogUploader=1");
                     }
@@ -1546,8 +1547,8 @@ public sealed partial class MainForm2 : Form
                         streamWriter.WriteLine("m_blUseLogUploader=0");
                     }
 
-                    streamWriter.WriteLine("m_logUploaderPath=" + SharedState.Tooltip);
-                    if (SharedState.IsExpanded)
+                    streamWriter.WriteLine("m_logUploaderPath=" + SharedState.ContrastOnCommand);
+                    if (SharedState.ContrastOffCommandEnabled)
                     {
                         streamWriter.WriteLine("m_blUseMultipleRun=1");
                     }
@@ -1556,8 +1557,8 @@ public sealed partial class MainForm2 : Form
                         streamWriter.WriteLine("m_blUseMultipleRun=0");
                     }
 
-                    streamWriter.WriteLine("m_dataFilePath=" + SharedState.Hint);
-                    if (SharedState.IsHidden)
+                    streamWriter.WriteLine("m_dataFilePath=" + SharedState.ContrastOffCommand);
+                    if (SharedState.EndCommandEnabled)
                     {
                         streamWriter.WriteLine("m_blUseBuildInElapse=1");
                     }
@@ -1566,8 +1567,8 @@ public sealed partial class MainForm2 : Form
                         streamWriter.WriteLine("m_blUseBuildInElapse=0");
                     }
 
-                    streamWriter.WriteLine("m_elapseFileName=" + SharedState.Comment);
-                    if (SharedState.IsReadOnly)
+                    streamWriter.WriteLine("m_elapseFileName=" + SharedState.EndCommand);
+                    if (SharedState.CommandUserConfirm)
                     {
                         streamWriter.WriteLine("m_blWarnBeforeExecution=1");
                     }
@@ -1576,7 +1577,7 @@ public sealed partial class MainForm2 : Form
                         streamWriter.WriteLine("m_blWarnBeforeExecution=0");
                     }
 
-                    if (SharedState.IsEnabled)
+                    if (SharedState.ShowPlanckianLocus)
                     {
                         streamWriter.WriteLine("m_muVMode=1");
                     }
@@ -1585,7 +1586,7 @@ public sealed partial class MainForm2 : Form
                         streamWriter.WriteLine("m_muVMode=0");
                     }
 
-                    if (SharedState.IsVisible)
+                    if (SharedState.ShowWavelengths)
                     {
                         streamWriter.WriteLine("m_xyMode=1");
                     }
@@ -1594,7 +1595,7 @@ public sealed partial class MainForm2 : Form
                         streamWriter.WriteLine("m_xyMode=0");
                     }
 
-                    if (SharedState.IsLoaded)
+                    if (SharedState.ShowReferenceLines)
                     {
                         streamWriter.WriteLine("m_3DMode=1");
                     }
@@ -1621,20 +1622,20 @@ public sealed partial class MainForm2 : Form
     /// </summary>
     private bool LoadSettings()
     {
-        if (SharedState.Prefix.Length == 0)
+        if (SharedState.AppData.Length == 0)
         {
             MessageBox.Show("目錄字串是空的。", "發生訊息訊息", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             return false;
         }
 
-        if (!File.Exists(Path.Combine(SharedState.Prefix, "DisplayAnalyzerIni.ini")))
+        if (!File.Exists(Path.Combine(SharedState.AppData, "DisplayAnalyzerIni.ini")))
         {
             return false;
         }
 
         try
         {
-            using (StreamReader streamReader = new StreamReader(Path.Combine(SharedState.Prefix, "DisplayAnalyzerIni.ini")))
+            using (StreamReader streamReader = new StreamReader(Path.Combine(SharedState.AppData, "DisplayAnalyzerIni.ini")))
             {
                 while (!streamReader.EndOfStream)
                 {
@@ -1643,9 +1644,9 @@ public sealed partial class MainForm2 : Form
                     string value = SharedState.GetParameter(line, 1);
                     if (key == "m_interval")
                     {
-                        // An unparsable value sets RetryCount to 0, as int.TryParse does on
+                        // An unparsable value sets CaptureTimeout to 0, as int.TryParse does on
                         // failure, which removes the timeout floor.
-                        int.TryParse(value, out SharedState.RetryCount);
+                        int.TryParse(value, out SharedState.CaptureTimeout);
                     }
                     else if (key == "m_blUseCA210")
                     {
@@ -1655,75 +1656,75 @@ public sealed partial class MainForm2 : Form
                     {
                         int flag = 0;
                         int.TryParse(value, out flag);
-                        SharedState.IsDirty = flag == 1;
+                        SharedState.LoggingEnabled = flag == 1;
                     }
                     else if (key == "m_logFile")
                     {
-                        SharedState.Label = value.Trim();
+                        SharedState.LoggingPath = value.Trim();
                     }
                     else if (key == "m_blUseLogFile")
                     {
                         int flag = 0;
                         int.TryParse(value, out flag);
-                        SharedState.IsLocked = flag == 1;
+                        SharedState.StartCommandEnabled = flag == 1;
                     }
                     else if (key == "m_logFilePath")
                     {
-                        SharedState.Caption = value.Trim();
+                        SharedState.StartCommand = value.Trim();
                     }
                     else if (key == "m_blUseLogUploader")
                     {
                         int flag = 0;
                         int.TryParse(value, out flag);
-                        SharedState.IsSelected = flag == 1;
+                        SharedState.ContrastOnCommandEnabled = flag == 1;
                     }
                     else if (key == "m_logUploaderPath")
                     {
-                        SharedState.Tooltip = value.Trim();
+                        SharedState.ContrastOnCommand = value.Trim();
                     }
                     else if (key == "m_blUseMultipleRun")
                     {
                         int flag = 0;
                         int.TryParse(value, out flag);
-                        SharedState.IsExpanded = flag == 1;
+                        SharedState.ContrastOffCommandEnabled = flag == 1;
                     }
                     else if (key == "m_dataFilePath")
                     {
-                        SharedState.Hint = value.Trim();
+                        SharedState.ContrastOffCommand = value.Trim();
                     }
                     else if (key == "m_blUseBuildInElapse")
                     {
                         int flag = 0;
                         int.TryParse(value, out flag);
-                        SharedState.IsHidden = flag == 1;
+                        SharedState.EndCommandEnabled = flag == 1;
                     }
                     else if (key == "m_blWarnBeforeExecution")
                     {
                         int flag = 0;
                         int.TryParse(value, out flag);
-                        SharedState.IsReadOnly = flag == 1;
+                        SharedState.CommandUserConfirm = flag == 1;
                     }
                     else if (key == "m_elapseFileName")
                     {
-                        SharedState.Comment = value.Trim();
+                        SharedState.EndCommand = value.Trim();
                     }
                     else if (key == "m_muVMode")
                     {
                         int flag = 0;
                         int.TryParse(value, out flag);
-                        SharedState.IsEnabled = flag == 1;
+                        SharedState.ShowPlanckianLocus = flag == 1;
                     }
                     else if (key == "m_xyMode")
                     {
                         int flag = 0;
                         int.TryParse(value, out flag);
-                        SharedState.IsVisible = flag == 1;
+                        SharedState.ShowWavelengths = flag == 1;
                     }
                     else if (key == "m_3DMode")
                     {
                         int flag = 0;
                         int.TryParse(value, out flag);
-                        SharedState.IsLoaded = flag == 1;
+                        SharedState.ShowReferenceLines = flag == 1;
                     }
                 }
             }
@@ -1739,14 +1740,14 @@ public sealed partial class MainForm2 : Form
     }
 
     /// <summary>
-    /// Opens the file named by Label for each call. Any exception, including one from an empty
-    /// Label, returns false.
+    /// Opens the file named by LoggingPath for each call. Any exception, including one from an
+    /// empty LoggingPath, returns false.
     /// </summary>
     private bool AppendLog(string data)
     {
         try
         {
-            using (StreamWriter streamWriter = new StreamWriter(SharedState.Label, true))
+            using (StreamWriter streamWriter = new StreamWriter(SharedState.LoggingPath, true))
             {
                 streamWriter.WriteLine(data);
             }
@@ -1806,7 +1807,7 @@ public sealed partial class MainForm2 : Form
                 // Relative program names resolve against the current directory.
                 if (File.Exists(text))
                 {
-                    if (SharedState.IsReadOnly && MessageBox.Show("[" + text + "]檔執行方式必須從另一個應用程式中開啟。\n確認要開啟此檔案嗎？", "安全警告", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.No)
+                    if (SharedState.CommandUserConfirm && MessageBox.Show("[" + text + "]檔執行方式必須從另一個應用程式中開啟。\n確認要開啟此檔案嗎？", "安全警告", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1) == DialogResult.No)
                     {
                         return false;
                     }
@@ -1890,7 +1891,7 @@ public sealed partial class MainForm2 : Form
                 monitorWindow.Enabled = true;
             }
 
-            if (SharedState.IsBusy)
+            if (SharedState.IsWindows)
             {
                 SharedState.CurrentSession.ReceiverHandler = new SerialDataReceivedEventHandler(OnSerialDataReceived);
                 SharedState.CurrentSession.AutoReception = true;
@@ -1910,7 +1911,7 @@ public sealed partial class MainForm2 : Form
             {
             }
 
-            if (SharedState.IsBusy)
+            if (SharedState.IsWindows)
             {
                 SharedState.CurrentSession.AutoReception = false;
                 return;
@@ -2187,7 +2188,7 @@ public sealed partial class MainForm2 : Form
                         }
 
                         // Setting Value in virtual mode goes through CellValuePushed into
-                        // gridValues, which has Offset rows. A file with more rows than that
+                        // gridValues, which has FiberCount rows. A file with more rows than that
                         // throws and ends the import. Pushes are dropped while table is disabled.
                         table.Rows[row].Cells[(int)columnIndex["Gamma"]].Value = SharedState.FormatDecimal(parts[0]);
                         table.Rows[row].Cells[(int)columnIndex["CCT"]].Value = SharedState.FormatDecimal(parts[1]);
@@ -2246,11 +2247,11 @@ public sealed partial class MainForm2 : Form
 
     /// <summary>
     /// During a session the reference lines that threeDMenu controls are off while the form is
-    /// inactive, but only when IsLoaded is set.
+    /// inactive, but only when ShowReferenceLines is set.
     /// </summary>
     private void OnFormDeactivate(object sender, EventArgs e)
     {
-        if (stopToolButton.Visible && SharedState.IsLoaded)
+        if (stopToolButton.Visible && SharedState.ShowReferenceLines)
         {
             cieChart.ShowReferenceLines = false;
         }
@@ -2258,7 +2259,7 @@ public sealed partial class MainForm2 : Form
 
     private void OnFormActivated(object sender, EventArgs e)
     {
-        if (stopToolButton.Visible && SharedState.IsLoaded)
+        if (stopToolButton.Visible && SharedState.ShowReferenceLines)
         {
             cieChart.ShowReferenceLines = true;
         }
@@ -2279,7 +2280,7 @@ public sealed partial class MainForm2 : Form
         KeyPreview = false;
         if (showWatchButton.Checked)
         {
-            if (SharedState.IsBusy)
+            if (SharedState.IsWindows)
             {
                 SharedState.CurrentSession.AutoReception = false;
             }
@@ -2294,7 +2295,7 @@ public sealed partial class MainForm2 : Form
             MessageBox.Show("不能獲得機器數據", "發生訊息", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             if (showWatchButton.Checked)
             {
-                if (SharedState.IsBusy)
+                if (SharedState.IsWindows)
                 {
                     SharedState.CurrentSession.AutoReception = true;
                 }
@@ -2311,11 +2312,11 @@ public sealed partial class MainForm2 : Form
             return;
         }
 
-        SharedState.Generation = Convert.ToInt32(level);
+        SharedState.CalibrationSet = Convert.ToInt32(level);
         levelLabel.Text = "LV = " + level;
         if (showWatchButton.Checked)
         {
-            if (SharedState.IsBusy)
+            if (SharedState.IsWindows)
             {
                 SharedState.CurrentSession.AutoReception = true;
             }
@@ -2331,8 +2332,8 @@ public sealed partial class MainForm2 : Form
     }
 
     /// <summary>
-    /// Marks the current Generation, then opens the drop-down below the button, so a click on the
-    /// button acts like the arrow.
+    /// Marks the current CalibrationSet, then opens the drop-down below the button, so a click on
+    /// the button acts like the arrow.
     /// </summary>
     private void OnLevelButtonClick(object sender, EventArgs e)
     {
@@ -2341,12 +2342,12 @@ public sealed partial class MainForm2 : Form
         Font regularFont = new Font(lvButton.DropDownItems[0].Font, FontStyle.Regular);
         Font boldFont = new Font(lvButton.DropDownItems[0].Font, FontStyle.Bold);
         // Assumes exactly ten items. All spaces are removed before the marker space is re-added,
-        // so the marker never accumulates. A Generation outside 0..9 marks nothing.
+        // so the marker never accumulates. A CalibrationSet outside 0..9 marks nothing.
         for (int i = 0; i < 10; i++)
         {
             toolStripMenuItem = (ToolStripMenuItem)lvButton.DropDownItems[i];
             toolStripMenuItem.Text = toolStripMenuItem.Text.Replace(" ", string.Empty);
-            if (i == SharedState.Generation)
+            if (i == SharedState.CalibrationSet)
             {
                 toolStripMenuItem.Text = toolStripMenuItem.Text + " ";
                 toolStripMenuItem.Font = boldFont;
@@ -2374,7 +2375,7 @@ public sealed partial class MainForm2 : Form
         {
             ToolStripMenuItem toolStripMenuItem = (ToolStripMenuItem)lvButton.DropDownItems[i];
             toolStripMenuItem.Text = toolStripMenuItem.Text.Replace(" ", string.Empty);
-            if (i == SharedState.Generation)
+            if (i == SharedState.CalibrationSet)
             {
                 toolStripMenuItem.Text = toolStripMenuItem.Text + " ";
                 toolStripMenuItem.Font = boldFont;
@@ -2435,8 +2436,9 @@ public sealed partial class MainForm2 : Form
 
     /// <summary>
     /// SerialPort raises DataReceived on a secondary thread. The text is therefore handed to the
-    /// window's thread through Invoke, which blocks here until state.ShowReceived has run. sender must be a
-    /// SerialPort, or the cast throws. Carriage returns are removed before the length check.
+    /// window's thread through Invoke, which blocks here until state.ShowReceived has run. sender
+    /// must be a SerialPort, or the cast throws. Carriage returns are removed before the length
+    /// check.
     /// </summary>
     private void OnSerialDataReceived(object sender, SerialDataReceivedEventArgs e)
     {

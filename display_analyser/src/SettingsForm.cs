@@ -47,60 +47,62 @@ public sealed class SettingsForm : Form
 	public SettingsForm()
 	{
 		InitializeComponent();
-		// The lighter BackColor is applied only when SharedState.IsBusy is false; otherwise the
+		// The lighter BackColor is applied only when SharedState.IsWindows is false; otherwise the
 		// default form colour stays.
-		if (SharedState.IsBusy == false) { BackColor = System.Drawing.Color.FromArgb(240, 240, 240); }
+		if (SharedState.IsWindows == false) { BackColor = System.Drawing.Color.FromArgb(240, 240, 240); }
 	}
 
 	// Event handler method sets properties of controls.
 	void OnLoad(object sender, EventArgs e)
 	{
 		// The control's range is 1 to 20000, and NumericUpDown throws ArgumentOutOfRangeException
-		// for a value outside it, so RetryCount must already be in range.
-		FPSNumericUpDown.Value = (decimal)SharedState.RetryCount;
+		// for a value outside it, so CaptureTimeout must already be in range.
+		FPSNumericUpDown.Value = (decimal)SharedState.CaptureTimeout;
 		// If Mode is neither value, both buttons stay unchecked. Saving then stores COLORPOWER,
 		// because only DISPLAY is tested.
 		DisplaySimModeRadioButton.Checked = (SharedState.Mode == SharedState.DisplayMode.DISPLAY ? true : false);
 		ColorPowerSimModeRadioButton.Checked = (SharedState.Mode == SharedState.DisplayMode.COLORPOWER ? true : false);
-		ShowNameOfGroupCheckBox.Checked = SharedState.IsDirty;
-		TextureFileTextBox.Text = SharedState.Label;
-		HeightMapTextBox.Text = SharedState.Caption;
-		PackedOrInterleavedCheckBox.Checked = SharedState.IsLocked;
-		EdgeDetectionPixelShaderTextBox.Text = SharedState.Tooltip;
-		ScriptedColorChangeCheckBox.Checked = SharedState.IsSelected;
-		CoefficientsTextBox.Text = SharedState.Hint;
-		LoadPresetsCheckBox.Checked = SharedState.IsExpanded;
-		PresetsTextBox.Text = SharedState.Comment;
-		LoadTextureFileCheckBox.Checked = SharedState.IsHidden;
-		UseMorphologicCoefficientsCheckBox.Checked = SharedState.IsReadOnly;
+		ShowNameOfGroupCheckBox.Checked = SharedState.LoggingEnabled;
+		TextureFileTextBox.Text = SharedState.LoggingPath;
+		HeightMapTextBox.Text = SharedState.StartCommand;
+		PackedOrInterleavedCheckBox.Checked = SharedState.StartCommandEnabled;
+		EdgeDetectionPixelShaderTextBox.Text = SharedState.ContrastOnCommand;
+		ScriptedColorChangeCheckBox.Checked = SharedState.ContrastOnCommandEnabled;
+		CoefficientsTextBox.Text = SharedState.ContrastOffCommand;
+		LoadPresetsCheckBox.Checked = SharedState.ContrastOffCommandEnabled;
+		PresetsTextBox.Text = SharedState.EndCommand;
+		LoadTextureFileCheckBox.Checked = SharedState.EndCommandEnabled;
+		UseMorphologicCoefficientsCheckBox.Checked = SharedState.CommandUserConfirm;
 	}
 
 	// Event handler method closes this window.
 	void OnCancelClick(object sender, EventArgs e) => Close();
 
-	// Event handler method stores the changes in the SharedState class, lets the owner save them, and closes this window.
+	// Event handler method stores the changes in the SharedState class, lets the owner save them, and
+	// closes this window.
 	void OnOkayClick(object sender, EventArgs e)
 	{
 		// DecimalPlaces is left at zero and the range is 1 to 20000, so the int cast neither
 		// truncates nor overflows.
-		SharedState.RetryCount = (int)FPSNumericUpDown.Value;
+		SharedState.CaptureTimeout = (int)FPSNumericUpDown.Value;
 		SharedState.Mode = (DisplaySimModeRadioButton.Checked == true ? SharedState.DisplayMode.DISPLAY : SharedState.DisplayMode.COLORPOWER);
-		SharedState.Label = TextureFileTextBox.Text;
-		SharedState.IsDirty = (ShowNameOfGroupCheckBox.Checked == true ? true : false);
-		SharedState.Caption = HeightMapTextBox.Text;
-		SharedState.IsLocked = PackedOrInterleavedCheckBox.Checked;
-		SharedState.Tooltip = EdgeDetectionPixelShaderTextBox.Text;
-		SharedState.IsSelected = ScriptedColorChangeCheckBox.Checked;
-		SharedState.Hint = CoefficientsTextBox.Text;
-		SharedState.IsExpanded = LoadPresetsCheckBox.Checked;
-		SharedState.Comment = PresetsTextBox.Text;
-		SharedState.IsHidden = LoadTextureFileCheckBox.Checked;
-		SharedState.IsReadOnly = UseMorphologicCoefficientsCheckBox.Checked;
+		SharedState.LoggingPath = TextureFileTextBox.Text;
+		SharedState.LoggingEnabled = (ShowNameOfGroupCheckBox.Checked == true ? true : false);
+		SharedState.StartCommand = HeightMapTextBox.Text;
+		SharedState.StartCommandEnabled = PackedOrInterleavedCheckBox.Checked;
+		SharedState.ContrastOnCommand = EdgeDetectionPixelShaderTextBox.Text;
+		SharedState.ContrastOnCommandEnabled = ScriptedColorChangeCheckBox.Checked;
+		SharedState.ContrastOffCommand = CoefficientsTextBox.Text;
+		SharedState.ContrastOffCommandEnabled = LoadPresetsCheckBox.Checked;
+		SharedState.EndCommand = PresetsTextBox.Text;
+		SharedState.EndCommandEnabled = LoadTextureFileCheckBox.Checked;
+		SharedState.CommandUserConfirm = UseMorphologicCoefficientsCheckBox.Checked;
 		if (Owner is display_analyser.frmMain) ((display_analyser.frmMain)Owner).ProgramConfigSave(); else ((MainForm2)Owner).SaveSettings();
 		Close();
 	}
 
-	// Utility method for the browse handlers that handles the initial directory and returns the file the user selected.
+	// Utility method for the browse handlers that handles the initial directory and returns the file
+	// the user selected.
 	string GetFileFromUser(bool save, string edit, string title, string filter)
 	{
 		// Returns an empty string on cancel, a missing file, a wrong extension or any exception.
@@ -216,7 +218,8 @@ public sealed class SettingsForm : Form
 	}
 
 	/// <summary>
-	/// Releases the unmanaged resources used by the SettingsForm control and its child controls and optionally releases the managed resources.
+	/// Releases the unmanaged resources used by the SettingsForm control and its child controls and
+	/// optionally releases the managed resources.
 	/// </summary>
 	/// <param name="disposing"><c>true</c> to release both managed and unmanaged resources; <c>false</c> to release only unmanaged resources.</param>
 	protected override void Dispose(bool disposing)

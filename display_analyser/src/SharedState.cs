@@ -21,12 +21,12 @@ public static class SharedState
     /// </summary>
     public struct StoredItem
     {
-        public string Key;
-        public string Owner;
-        public int Version;
-        public string Path;
-        public string Description;
-        public int Size;
+        public string PortName;
+        public string Hardware;
+        public int BaudRate;
+        public string SerialNumber;
+        public string ResponseFormat;
+        public int FiberCount;
     }
 
     /// <summary>
@@ -34,53 +34,53 @@ public static class SharedState
     /// </summary>
     public struct Measurement
     {
-        public float OffsetX;
-        public float OffsetY;
-        public double Duration;
-        public string Tag;
-        public bool IsSet;
-        public bool IsActive;
+        public float X;
+        public float Y;
+        public double Luminance;
+        public string LuminanceUnits;
+        public bool IsUnderrange;
+        public bool IsOverrange;
     }
 
     private static Session currentSession = (Session)Global.Comm;
 
-    public static ref bool IsBusy => ref Global.isWindows;
-    public static ref string Prefix => ref Global.AppData;
-    public static ref bool IsReady => ref Global.DecimalFormatDot;
-    public static ref int RetryCount => ref Global.Config_CaptureTimeout;
+    public static ref bool IsWindows => ref Global.isWindows;
+    public static ref string AppData => ref Global.AppData;
+    public static ref bool DecimalFormatDot => ref Global.DecimalFormatDot;
+    public static ref int CaptureTimeout => ref Global.Config_CaptureTimeout;
     public static DisplayMode Mode
     {
         get { return (DisplayMode)Global.Config_DataFormat; }
         set { Global.Config_DataFormat = (Global.eDataFormat)value; }
     }
-    public static ref bool IsDirty => ref Global.Config_Logging_Enabled;
-    public static ref string Label => ref Global.Config_Logging_Path;
-    public static ref bool IsLocked => ref Global.Config_Test_CommandStart_Enabled;
-    public static ref string Caption => ref Global.Config_Test_CommandStart;
-    public static ref bool IsSelected => ref Global.Config_Test_CommandContrastOn_Enabled;
-    public static ref string Tooltip => ref Global.Config_Test_CommandContrastOn;
-    public static ref bool IsExpanded => ref Global.Config_Test_CommandContrastOff_Enabled;
-    public static ref string Hint => ref Global.Config_Test_CommandContrastOff;
-    public static ref bool IsHidden => ref Global.Config_Test_CommandEnd_Enabled;
-    public static ref string Comment => ref Global.Config_Test_CommandEnd;
-    public static ref bool IsReadOnly => ref Global.Config_Test_Command_UserConfirm;
-    public static ref bool IsEnabled => ref Global.Settings_CIEShowPlankianLocus;
-    public static ref bool IsVisible => ref Global.Settings_CIEShowWavelengths;
-    public static ref bool IsLoaded => ref Global.Settings_CIEShowRefLines;
+    public static ref bool LoggingEnabled => ref Global.Config_Logging_Enabled;
+    public static ref string LoggingPath => ref Global.Config_Logging_Path;
+    public static ref bool StartCommandEnabled => ref Global.Config_Test_CommandStart_Enabled;
+    public static ref string StartCommand => ref Global.Config_Test_CommandStart;
+    public static ref bool ContrastOnCommandEnabled => ref Global.Config_Test_CommandContrastOn_Enabled;
+    public static ref string ContrastOnCommand => ref Global.Config_Test_CommandContrastOn;
+    public static ref bool ContrastOffCommandEnabled => ref Global.Config_Test_CommandContrastOff_Enabled;
+    public static ref string ContrastOffCommand => ref Global.Config_Test_CommandContrastOff;
+    public static ref bool EndCommandEnabled => ref Global.Config_Test_CommandEnd_Enabled;
+    public static ref string EndCommand => ref Global.Config_Test_CommandEnd;
+    public static ref bool CommandUserConfirm => ref Global.Config_Test_Command_UserConfirm;
+    public static ref bool ShowPlanckianLocus => ref Global.Settings_CIEShowPlankianLocus;
+    public static ref bool ShowWavelengths => ref Global.Settings_CIEShowWavelengths;
+    public static ref bool ShowReferenceLines => ref Global.Settings_CIEShowRefLines;
     /// <summary>
     /// The same port object as Global.Comm.
     /// </summary>
     public static ref Session CurrentSession => ref currentSession;
     public static List<StoredItem> Items = new List<StoredItem>();
-    public static ref int LockHandle => ref Global.FormResponse;
-    public static ref string Footer => ref Global.Dev_ResponseFormat;
-    public static ref int Offset => ref Global.Dev_nFibers;
-    public static ref string UserName => ref Global.Dev_HW;
-    public static ref string ServerAddress => ref Global.Dev_SN;
-    public static ref string ApiKey => ref Global.Dev_PortName;
-    public static ref int Index => ref Global.Dev_ExposureFactor;
-    public static ref int Scale => ref Global.Dev_nAverages;
-    public static ref int Generation => ref Global.Dev_CalibrationSet;
+    public static ref int SelectedDevice => ref Global.FormResponse;
+    public static ref string ResponseFormat => ref Global.Dev_ResponseFormat;
+    public static ref int FiberCount => ref Global.Dev_nFibers;
+    public static ref string Hardware => ref Global.Dev_HW;
+    public static ref string SerialNumber => ref Global.Dev_SN;
+    public static ref string PortName => ref Global.Dev_PortName;
+    public static ref int ExposureFactor => ref Global.Dev_ExposureFactor;
+    public static ref int Averages => ref Global.Dev_nAverages;
+    public static ref int CalibrationSet => ref Global.Dev_CalibrationSet;
 
     public static void ColorizeControls(Control.ControlCollection controls) => Global.ColorizeControls(controls);
 

@@ -15,7 +15,7 @@ namespace DisplayAnalyser.Tests
         private static MainForm2 Start()
         {
             MainForm2 main = new MainForm2();
-            SharedState.Prefix = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "mf2-" + Guid.NewGuid().ToString("N"))).FullName;
+            SharedState.AppData = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "mf2-" + Guid.NewGuid().ToString("N"))).FullName;
             main.Show();
             Application.DoEvents();
             return main;
@@ -36,8 +36,8 @@ namespace DisplayAnalyser.Tests
             try
             {
                 Ui.Run(ui => new MainForm2().Dispose());
-                Assert.Equal(Path.Combine(config, "SymeRio", "display_analyzer"), SharedState.Prefix);
-                Assert.True(Directory.Exists(SharedState.Prefix));
+                Assert.Equal(Path.Combine(config, "SymeRio", "display_analyzer"), SharedState.AppData);
+                Assert.True(Directory.Exists(SharedState.AppData));
             }
             finally
             {
