@@ -10,36 +10,36 @@ public sealed class SettingsForm : Form
 	System.ComponentModel.IContainer components = null;
 	Button CloseButton;
 	Button OkayButton;
-	GroupBox SimulationGroupBox;
-	Label FPSLabel;
-	NumericUpDown FPSNumericUpDown;
-	Label FPSUnitLabel;
-	GroupBox FilesGroupBox;
-	Button PresetsBrowseButton;
-	TextBox PresetsTextBox;
-	Label PresetsLabel;
-	Button CoefficientsBrowseButton;
-	TextBox CoefficientsTextBox;
-	Label CoefficientsLabel;
-	Button EdgeDetectionBrowseButton;
-	TextBox EdgeDetectionPixelShaderTextBox;
-	Label EdgeDetectionLabel;
-	Button HeightMapBrowseButton;
-	TextBox HeightMapTextBox;
-	Label HeightMapLabel;
+	GroupBox CaptureGroupBox;
+	Label CaptureTimeoutLabel;
+	NumericUpDown CaptureTimeoutNumericUpDown;
+	Label CaptureTimeoutUnitLabel;
+	GroupBox TestCommandsGroupBox;
+	Button EndCommandBrowseButton;
+	TextBox EndCommandTextBox;
+	Label EndCommandLabel;
+	Button ContrastOffCommandBrowseButton;
+	TextBox ContrastOffCommandTextBox;
+	Label ContrastOffCommandLabel;
+	Button ContrastOnCommandBrowseButton;
+	TextBox ContrastOnCommandTextBox;
+	Label ContrastOnCommandLabel;
+	Button StartCommandBrowseButton;
+	TextBox StartCommandTextBox;
+	Label StartCommandLabel;
 	Label DescriptionLabel;
-	CheckBox LoadTextureFileCheckBox;
-	CheckBox LoadPresetsCheckBox;
-	CheckBox ScriptedColorChangeCheckBox;
-	CheckBox PackedOrInterleavedCheckBox;
-	RadioButton ColorPowerSimModeRadioButton;
-	RadioButton DisplaySimModeRadioButton;
-	GroupBox OutputGroupBox;
-	Label TextureFileLabel;
-	Button TextureFileBrowseButton;
-	TextBox TextureFileTextBox;
-	CheckBox ShowNameOfGroupCheckBox;
-	CheckBox UseMorphologicCoefficientsCheckBox;
+	CheckBox EndCommandCheckBox;
+	CheckBox ContrastOffCommandCheckBox;
+	CheckBox ContrastOnCommandCheckBox;
+	CheckBox StartCommandCheckBox;
+	RadioButton ScientificRadioButton;
+	RadioButton EngineeringRadioButton;
+	GroupBox LoggingGroupBox;
+	Label LoggingPathLabel;
+	Button LoggingPathBrowseButton;
+	TextBox LoggingPathTextBox;
+	CheckBox LoggingCheckBox;
+	CheckBox UserConfirmCheckBox;
 
 	/// <summary>
 	/// Default constructor.
@@ -57,52 +57,50 @@ public sealed class SettingsForm : Form
 	{
 		// The control's range is 1 to 20000, and NumericUpDown throws ArgumentOutOfRangeException
 		// for a value outside it, so CaptureTimeout must already be in range.
-		FPSNumericUpDown.Value = (decimal)SharedState.CaptureTimeout;
+		CaptureTimeoutNumericUpDown.Value = (decimal)SharedState.CaptureTimeout;
 		// If Mode is neither value, both buttons stay unchecked. Saving then stores COLORPOWER,
 		// because only DISPLAY is tested.
-		DisplaySimModeRadioButton.Checked = (SharedState.Mode == SharedState.DisplayMode.DISPLAY ? true : false);
-		ColorPowerSimModeRadioButton.Checked = (SharedState.Mode == SharedState.DisplayMode.COLORPOWER ? true : false);
-		ShowNameOfGroupCheckBox.Checked = SharedState.LoggingEnabled;
-		TextureFileTextBox.Text = SharedState.LoggingPath;
-		HeightMapTextBox.Text = SharedState.StartCommand;
-		PackedOrInterleavedCheckBox.Checked = SharedState.StartCommandEnabled;
-		EdgeDetectionPixelShaderTextBox.Text = SharedState.ContrastOnCommand;
-		ScriptedColorChangeCheckBox.Checked = SharedState.ContrastOnCommandEnabled;
-		CoefficientsTextBox.Text = SharedState.ContrastOffCommand;
-		LoadPresetsCheckBox.Checked = SharedState.ContrastOffCommandEnabled;
-		PresetsTextBox.Text = SharedState.EndCommand;
-		LoadTextureFileCheckBox.Checked = SharedState.EndCommandEnabled;
-		UseMorphologicCoefficientsCheckBox.Checked = SharedState.CommandUserConfirm;
+		EngineeringRadioButton.Checked = (SharedState.Mode == SharedState.DisplayMode.DISPLAY ? true : false);
+		ScientificRadioButton.Checked = (SharedState.Mode == SharedState.DisplayMode.COLORPOWER ? true : false);
+		LoggingCheckBox.Checked = SharedState.LoggingEnabled;
+		LoggingPathTextBox.Text = SharedState.LoggingPath;
+		StartCommandTextBox.Text = SharedState.StartCommand;
+		StartCommandCheckBox.Checked = SharedState.StartCommandEnabled;
+		ContrastOnCommandTextBox.Text = SharedState.ContrastOnCommand;
+		ContrastOnCommandCheckBox.Checked = SharedState.ContrastOnCommandEnabled;
+		ContrastOffCommandTextBox.Text = SharedState.ContrastOffCommand;
+		ContrastOffCommandCheckBox.Checked = SharedState.ContrastOffCommandEnabled;
+		EndCommandTextBox.Text = SharedState.EndCommand;
+		EndCommandCheckBox.Checked = SharedState.EndCommandEnabled;
+		UserConfirmCheckBox.Checked = SharedState.CommandUserConfirm;
 	}
 
 	// Event handler method closes this window.
 	void OnCancelClick(object sender, EventArgs e) => Close();
 
-	// Event handler method stores the changes in the SharedState class, lets the owner save them, and
-	// closes this window.
+	// Event handler method stores the changes in the SharedState class, lets the owner save them, and closes this window.
 	void OnOkayClick(object sender, EventArgs e)
 	{
 		// DecimalPlaces is left at zero and the range is 1 to 20000, so the int cast neither
 		// truncates nor overflows.
-		SharedState.CaptureTimeout = (int)FPSNumericUpDown.Value;
-		SharedState.Mode = (DisplaySimModeRadioButton.Checked == true ? SharedState.DisplayMode.DISPLAY : SharedState.DisplayMode.COLORPOWER);
-		SharedState.LoggingPath = TextureFileTextBox.Text;
-		SharedState.LoggingEnabled = (ShowNameOfGroupCheckBox.Checked == true ? true : false);
-		SharedState.StartCommand = HeightMapTextBox.Text;
-		SharedState.StartCommandEnabled = PackedOrInterleavedCheckBox.Checked;
-		SharedState.ContrastOnCommand = EdgeDetectionPixelShaderTextBox.Text;
-		SharedState.ContrastOnCommandEnabled = ScriptedColorChangeCheckBox.Checked;
-		SharedState.ContrastOffCommand = CoefficientsTextBox.Text;
-		SharedState.ContrastOffCommandEnabled = LoadPresetsCheckBox.Checked;
-		SharedState.EndCommand = PresetsTextBox.Text;
-		SharedState.EndCommandEnabled = LoadTextureFileCheckBox.Checked;
-		SharedState.CommandUserConfirm = UseMorphologicCoefficientsCheckBox.Checked;
+		SharedState.CaptureTimeout = (int)CaptureTimeoutNumericUpDown.Value;
+		SharedState.Mode = (EngineeringRadioButton.Checked == true ? SharedState.DisplayMode.DISPLAY : SharedState.DisplayMode.COLORPOWER);
+		SharedState.LoggingPath = LoggingPathTextBox.Text;
+		SharedState.LoggingEnabled = (LoggingCheckBox.Checked == true ? true : false);
+		SharedState.StartCommand = StartCommandTextBox.Text;
+		SharedState.StartCommandEnabled = StartCommandCheckBox.Checked;
+		SharedState.ContrastOnCommand = ContrastOnCommandTextBox.Text;
+		SharedState.ContrastOnCommandEnabled = ContrastOnCommandCheckBox.Checked;
+		SharedState.ContrastOffCommand = ContrastOffCommandTextBox.Text;
+		SharedState.ContrastOffCommandEnabled = ContrastOffCommandCheckBox.Checked;
+		SharedState.EndCommand = EndCommandTextBox.Text;
+		SharedState.EndCommandEnabled = EndCommandCheckBox.Checked;
+		SharedState.CommandUserConfirm = UserConfirmCheckBox.Checked;
 		if (Owner is display_analyser.frmMain) ((display_analyser.frmMain)Owner).ProgramConfigSave(); else ((MainForm2)Owner).SaveSettings();
 		Close();
 	}
 
-	// Utility method for the browse handlers that handles the initial directory and returns the file
-	// the user selected.
+	// Utility method for the browse handlers that handles the initial directory and returns the file the user selected.
 	string GetFileFromUser(bool save, string edit, string title, string filter)
 	{
 		// Returns an empty string on cancel, a missing file, a wrong extension or any exception.
@@ -166,60 +164,59 @@ public sealed class SettingsForm : Form
 		return results;
 	}
 
-	// Event handler method displays FileDialog and sets height map edit box contents.
-	void OnBrowseClick(object sender, EventArgs e)
+	// Event handler method displays FileDialog and sets the start command edit box contents.
+	void OnStartCommandBrowseClick(object sender, EventArgs e)
 	{
 		// An empty result leaves the box unchanged, so cancelling keeps the previous path.
-		string filename = GetFileFromUser(false, HeightMapTextBox.Text, IntegrityGuard.rn(-1820131319), IntegrityGuard.rn(-1820131295));
+		string filename = GetFileFromUser(false, StartCommandTextBox.Text, IntegrityGuard.rn(-1820131319), IntegrityGuard.rn(-1820131295));
 		if (filename.Length > 0)
 		{
-			HeightMapTextBox.Text = filename;
+			StartCommandTextBox.Text = filename;
 		}
 	}
 
-	// Event handler method displays FileDialog and sets effects edit box contents.
-	void OnBrowseClick2(object sender, EventArgs e)
+	// Event handler method displays FileDialog and sets the contrast-on command edit box contents.
+	void OnContrastOnCommandBrowseClick(object sender, EventArgs e)
 	{
-		string filename = GetFileFromUser(false, EdgeDetectionPixelShaderTextBox.Text, IntegrityGuard.rn(-1820131126), IntegrityGuard.rn(-1820131295));
+		string filename = GetFileFromUser(false, ContrastOnCommandTextBox.Text, IntegrityGuard.rn(-1820131126), IntegrityGuard.rn(-1820131295));
 		if (filename.Length > 0)
 		{
-			EdgeDetectionPixelShaderTextBox.Text = filename;
+			ContrastOnCommandTextBox.Text = filename;
 		}
 	}
 
-	// Event handler method displays FileDialog and sets coefficients edit box contents.
-	void OnBrowseClick3(object sender, EventArgs e)
+	// Event handler method displays FileDialog and sets the contrast-off command edit box contents.
+	void OnContrastOffCommandBrowseClick(object sender, EventArgs e)
 	{
-		string filename = GetFileFromUser(false, CoefficientsTextBox.Text, IntegrityGuard.rn(-1820131104), IntegrityGuard.rn(-1820131295));
+		string filename = GetFileFromUser(false, ContrastOffCommandTextBox.Text, IntegrityGuard.rn(-1820131104), IntegrityGuard.rn(-1820131295));
 		if (filename.Length > 0)
 		{
-			CoefficientsTextBox.Text = filename;
+			ContrastOffCommandTextBox.Text = filename;
 		}
 	}
 
-	// Event handler method displays FileDialog and sets presets edit box contents.
-	void OnBrowseClick4(object sender, EventArgs e)
+	// Event handler method displays FileDialog and sets the end command edit box contents.
+	void OnEndCommandBrowseClick(object sender, EventArgs e)
 	{
-		string filename = GetFileFromUser(false, PresetsTextBox.Text, IntegrityGuard.rn(-1820131083), IntegrityGuard.rn(-1820131295));
+		string filename = GetFileFromUser(false, EndCommandTextBox.Text, IntegrityGuard.rn(-1820131083), IntegrityGuard.rn(-1820131295));
 		if (filename.Length > 0)
 		{
-			PresetsTextBox.Text = filename;
+			EndCommandTextBox.Text = filename;
 		}
 	}
 
-	// Event handler method displays FileDialog and sets texture file edit box contents.
-	void OnBrowseClick5(object sender, EventArgs e)
+	// Event handler method displays FileDialog and sets the logging path edit box contents.
+	void OnLoggingPathBrowseClick(object sender, EventArgs e)
 	{
-		string filename = GetFileFromUser(true, TextureFileTextBox.Text, IntegrityGuard.rn(-1820131189), IntegrityGuard.rn(-1820131180));
+		string filename = GetFileFromUser(true, LoggingPathTextBox.Text, IntegrityGuard.rn(-1820131189), IntegrityGuard.rn(-1820131180));
 		if (filename.Length > 0)
 		{
-			TextureFileTextBox.Text = filename;
+			LoggingPathTextBox.Text = filename;
 		}
 	}
 
 	/// <summary>
-	/// Releases the unmanaged resources used by the SettingsForm control and its child controls and
-	/// optionally releases the managed resources.
+	/// Releases the unmanaged resources used by the SettingsForm control and its child controls and optionally releases the managed resources.
 	/// </summary>
 	/// <param name="disposing"><c>true</c> to release both managed and unmanaged resources; <c>false</c> to release only unmanaged resources.</param>
 	protected override void Dispose(bool disposing)
@@ -237,40 +234,40 @@ public sealed class SettingsForm : Form
 		var resources = new System.ComponentModel.ComponentResourceManager(typeof(SettingsForm));
 		CloseButton = new Button();
 		OkayButton = new Button();
-		SimulationGroupBox = new GroupBox();
-		ColorPowerSimModeRadioButton = new RadioButton();
-		DisplaySimModeRadioButton = new RadioButton();
-		FPSUnitLabel = new Label();
-		FPSLabel = new Label();
-		FPSNumericUpDown = new NumericUpDown();
-		FilesGroupBox = new GroupBox();
-		UseMorphologicCoefficientsCheckBox = new CheckBox();
-		LoadTextureFileCheckBox = new CheckBox();
-		LoadPresetsCheckBox = new CheckBox();
-		ScriptedColorChangeCheckBox = new CheckBox();
-		PackedOrInterleavedCheckBox = new CheckBox();
-		PresetsBrowseButton = new Button();
-		PresetsTextBox = new TextBox();
-		PresetsLabel = new Label();
-		CoefficientsBrowseButton = new Button();
-		CoefficientsTextBox = new TextBox();
-		CoefficientsLabel = new Label();
-		EdgeDetectionBrowseButton = new Button();
-		EdgeDetectionPixelShaderTextBox = new TextBox();
-		EdgeDetectionLabel = new Label();
-		HeightMapBrowseButton = new Button();
-		HeightMapTextBox = new TextBox();
-		HeightMapLabel = new Label();
+		CaptureGroupBox = new GroupBox();
+		ScientificRadioButton = new RadioButton();
+		EngineeringRadioButton = new RadioButton();
+		CaptureTimeoutUnitLabel = new Label();
+		CaptureTimeoutLabel = new Label();
+		CaptureTimeoutNumericUpDown = new NumericUpDown();
+		TestCommandsGroupBox = new GroupBox();
+		UserConfirmCheckBox = new CheckBox();
+		EndCommandCheckBox = new CheckBox();
+		ContrastOffCommandCheckBox = new CheckBox();
+		ContrastOnCommandCheckBox = new CheckBox();
+		StartCommandCheckBox = new CheckBox();
+		EndCommandBrowseButton = new Button();
+		EndCommandTextBox = new TextBox();
+		EndCommandLabel = new Label();
+		ContrastOffCommandBrowseButton = new Button();
+		ContrastOffCommandTextBox = new TextBox();
+		ContrastOffCommandLabel = new Label();
+		ContrastOnCommandBrowseButton = new Button();
+		ContrastOnCommandTextBox = new TextBox();
+		ContrastOnCommandLabel = new Label();
+		StartCommandBrowseButton = new Button();
+		StartCommandTextBox = new TextBox();
+		StartCommandLabel = new Label();
 		DescriptionLabel = new Label();
-		OutputGroupBox = new GroupBox();
-		ShowNameOfGroupCheckBox = new CheckBox();
-		TextureFileLabel = new Label();
-		TextureFileBrowseButton = new Button();
-		TextureFileTextBox = new TextBox();
-		SimulationGroupBox.SuspendLayout();
-		((System.ComponentModel.ISupportInitialize)FPSNumericUpDown).BeginInit();
-		FilesGroupBox.SuspendLayout();
-		OutputGroupBox.SuspendLayout();
+		LoggingGroupBox = new GroupBox();
+		LoggingCheckBox = new CheckBox();
+		LoggingPathLabel = new Label();
+		LoggingPathBrowseButton = new Button();
+		LoggingPathTextBox = new TextBox();
+		CaptureGroupBox.SuspendLayout();
+		((System.ComponentModel.ISupportInitialize)CaptureTimeoutNumericUpDown).BeginInit();
+		TestCommandsGroupBox.SuspendLayout();
+		LoggingGroupBox.SuspendLayout();
 		SuspendLayout();
 
 		CloseButton.Image = (Image)resources.GetObject(IntegrityGuard.rn(-1820131146));
@@ -289,198 +286,198 @@ public sealed class SettingsForm : Form
 		OkayButton.UseVisualStyleBackColor = true;
 		OkayButton.Click += OnOkayClick;
 
-		SimulationGroupBox.Controls.Add(ColorPowerSimModeRadioButton);
-		SimulationGroupBox.Controls.Add(DisplaySimModeRadioButton);
-		SimulationGroupBox.Controls.Add(FPSUnitLabel);
-		SimulationGroupBox.Controls.Add(FPSLabel);
-		SimulationGroupBox.Controls.Add(FPSNumericUpDown);
-		SimulationGroupBox.Location = new Point(12, 12);
-		SimulationGroupBox.Name = IntegrityGuard.rn(-1820129429);
-		SimulationGroupBox.Size = new Size(339, 82);
-		SimulationGroupBox.TabIndex = 50;
-		SimulationGroupBox.TabStop = false;
-		SimulationGroupBox.Text = IntegrityGuard.rn(-1820129413);
+		CaptureGroupBox.Controls.Add(ScientificRadioButton);
+		CaptureGroupBox.Controls.Add(EngineeringRadioButton);
+		CaptureGroupBox.Controls.Add(CaptureTimeoutUnitLabel);
+		CaptureGroupBox.Controls.Add(CaptureTimeoutLabel);
+		CaptureGroupBox.Controls.Add(CaptureTimeoutNumericUpDown);
+		CaptureGroupBox.Location = new Point(12, 12);
+		CaptureGroupBox.Name = IntegrityGuard.rn(-1820129429);
+		CaptureGroupBox.Size = new Size(339, 82);
+		CaptureGroupBox.TabIndex = 50;
+		CaptureGroupBox.TabStop = false;
+		CaptureGroupBox.Text = IntegrityGuard.rn(-1820129413);
 
-		ColorPowerSimModeRadioButton.AutoSize = true;
-		ColorPowerSimModeRadioButton.Location = new Point(199, 47);
-		ColorPowerSimModeRadioButton.Name = IntegrityGuard.rn(-1820129520);
-		ColorPowerSimModeRadioButton.Size = new Size(116, 17);
-		ColorPowerSimModeRadioButton.TabIndex = 19;
-		ColorPowerSimModeRadioButton.TabStop = true;
-		ColorPowerSimModeRadioButton.Text = IntegrityGuard.rn(-1820129499);
-		ColorPowerSimModeRadioButton.UseVisualStyleBackColor = true;
+		ScientificRadioButton.AutoSize = true;
+		ScientificRadioButton.Location = new Point(199, 47);
+		ScientificRadioButton.Name = IntegrityGuard.rn(-1820129520);
+		ScientificRadioButton.Size = new Size(116, 17);
+		ScientificRadioButton.TabIndex = 19;
+		ScientificRadioButton.TabStop = true;
+		ScientificRadioButton.Text = IntegrityGuard.rn(-1820129499);
+		ScientificRadioButton.UseVisualStyleBackColor = true;
 
-		DisplaySimModeRadioButton.AutoSize = true;
-		DisplaySimModeRadioButton.Location = new Point(199, 24);
-		DisplaySimModeRadioButton.Name = IntegrityGuard.rn(-1820129476);
-		DisplaySimModeRadioButton.Size = new Size(103, 17);
-		DisplaySimModeRadioButton.TabIndex = 18;
-		DisplaySimModeRadioButton.TabStop = true;
-		DisplaySimModeRadioButton.Text = IntegrityGuard.rn(-1820129327);
-		DisplaySimModeRadioButton.UseVisualStyleBackColor = true;
+		EngineeringRadioButton.AutoSize = true;
+		EngineeringRadioButton.Location = new Point(199, 24);
+		EngineeringRadioButton.Name = IntegrityGuard.rn(-1820129476);
+		EngineeringRadioButton.Size = new Size(103, 17);
+		EngineeringRadioButton.TabIndex = 18;
+		EngineeringRadioButton.TabStop = true;
+		EngineeringRadioButton.Text = IntegrityGuard.rn(-1820129327);
+		EngineeringRadioButton.UseVisualStyleBackColor = true;
 
-		FPSUnitLabel.AutoSize = true;
-		FPSUnitLabel.Location = new Point(140, 26);
-		FPSUnitLabel.Name = IntegrityGuard.rn(-1820129303);
-		FPSUnitLabel.Size = new Size(20, 13);
-		FPSUnitLabel.TabIndex = 13;
-		FPSUnitLabel.Text = IntegrityGuard.rn(-1820129285);
+		CaptureTimeoutUnitLabel.AutoSize = true;
+		CaptureTimeoutUnitLabel.Location = new Point(140, 26);
+		CaptureTimeoutUnitLabel.Name = IntegrityGuard.rn(-1820129303);
+		CaptureTimeoutUnitLabel.Size = new Size(20, 13);
+		CaptureTimeoutUnitLabel.TabIndex = 13;
+		CaptureTimeoutUnitLabel.Text = IntegrityGuard.rn(-1820129285);
 
-		FPSLabel.AutoSize = true;
-		FPSLabel.Location = new Point(15, 26);
-		FPSLabel.Name = IntegrityGuard.rn(-1820129406);
-		FPSLabel.Size = new Size(76, 13);
-		FPSLabel.TabIndex = 6;
-		FPSLabel.Text = IntegrityGuard.rn(-1820129396);
+		CaptureTimeoutLabel.AutoSize = true;
+		CaptureTimeoutLabel.Location = new Point(15, 26);
+		CaptureTimeoutLabel.Name = IntegrityGuard.rn(-1820129406);
+		CaptureTimeoutLabel.Size = new Size(76, 13);
+		CaptureTimeoutLabel.TabIndex = 6;
+		CaptureTimeoutLabel.Text = IntegrityGuard.rn(-1820129396);
 
-		FPSNumericUpDown.Location = new Point(95, 23);
-		FPSNumericUpDown.Maximum = new decimal(new int[] { 20000, 0, 0, 0 });
-		FPSNumericUpDown.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
-		FPSNumericUpDown.Name = IntegrityGuard.rn(-1820129369);
-		FPSNumericUpDown.Size = new Size(45, 20);
-		FPSNumericUpDown.TabIndex = 4;
-		FPSNumericUpDown.Value = new decimal(new int[] { 1, 0, 0, 0 });
+		CaptureTimeoutNumericUpDown.Location = new Point(95, 23);
+		CaptureTimeoutNumericUpDown.Maximum = new decimal(new int[] { 20000, 0, 0, 0 });
+		CaptureTimeoutNumericUpDown.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
+		CaptureTimeoutNumericUpDown.Name = IntegrityGuard.rn(-1820129369);
+		CaptureTimeoutNumericUpDown.Size = new Size(45, 20);
+		CaptureTimeoutNumericUpDown.TabIndex = 4;
+		CaptureTimeoutNumericUpDown.Value = new decimal(new int[] { 1, 0, 0, 0 });
 
-		FilesGroupBox.Controls.Add(UseMorphologicCoefficientsCheckBox);
-		FilesGroupBox.Controls.Add(LoadTextureFileCheckBox);
-		FilesGroupBox.Controls.Add(LoadPresetsCheckBox);
-		FilesGroupBox.Controls.Add(ScriptedColorChangeCheckBox);
-		FilesGroupBox.Controls.Add(PackedOrInterleavedCheckBox);
-		FilesGroupBox.Controls.Add(PresetsBrowseButton);
-		FilesGroupBox.Controls.Add(PresetsTextBox);
-		FilesGroupBox.Controls.Add(PresetsLabel);
-		FilesGroupBox.Controls.Add(CoefficientsBrowseButton);
-		FilesGroupBox.Controls.Add(CoefficientsTextBox);
-		FilesGroupBox.Controls.Add(CoefficientsLabel);
-		FilesGroupBox.Controls.Add(EdgeDetectionBrowseButton);
-		FilesGroupBox.Controls.Add(EdgeDetectionPixelShaderTextBox);
-		FilesGroupBox.Controls.Add(EdgeDetectionLabel);
-		FilesGroupBox.Controls.Add(HeightMapBrowseButton);
-		FilesGroupBox.Controls.Add(HeightMapTextBox);
-		FilesGroupBox.Controls.Add(HeightMapLabel);
-		FilesGroupBox.Controls.Add(DescriptionLabel);
-		FilesGroupBox.Location = new Point(357, 12);
-		FilesGroupBox.Name = IntegrityGuard.rn(-1820129345);
-		FilesGroupBox.Size = new Size(339, 293);
-		FilesGroupBox.TabIndex = 51;
-		FilesGroupBox.TabStop = false;
-		FilesGroupBox.Text = IntegrityGuard.rn(-1820129713);
+		TestCommandsGroupBox.Controls.Add(UserConfirmCheckBox);
+		TestCommandsGroupBox.Controls.Add(EndCommandCheckBox);
+		TestCommandsGroupBox.Controls.Add(ContrastOffCommandCheckBox);
+		TestCommandsGroupBox.Controls.Add(ContrastOnCommandCheckBox);
+		TestCommandsGroupBox.Controls.Add(StartCommandCheckBox);
+		TestCommandsGroupBox.Controls.Add(EndCommandBrowseButton);
+		TestCommandsGroupBox.Controls.Add(EndCommandTextBox);
+		TestCommandsGroupBox.Controls.Add(EndCommandLabel);
+		TestCommandsGroupBox.Controls.Add(ContrastOffCommandBrowseButton);
+		TestCommandsGroupBox.Controls.Add(ContrastOffCommandTextBox);
+		TestCommandsGroupBox.Controls.Add(ContrastOffCommandLabel);
+		TestCommandsGroupBox.Controls.Add(ContrastOnCommandBrowseButton);
+		TestCommandsGroupBox.Controls.Add(ContrastOnCommandTextBox);
+		TestCommandsGroupBox.Controls.Add(ContrastOnCommandLabel);
+		TestCommandsGroupBox.Controls.Add(StartCommandBrowseButton);
+		TestCommandsGroupBox.Controls.Add(StartCommandTextBox);
+		TestCommandsGroupBox.Controls.Add(StartCommandLabel);
+		TestCommandsGroupBox.Controls.Add(DescriptionLabel);
+		TestCommandsGroupBox.Location = new Point(357, 12);
+		TestCommandsGroupBox.Name = IntegrityGuard.rn(-1820129345);
+		TestCommandsGroupBox.Size = new Size(339, 293);
+		TestCommandsGroupBox.TabIndex = 51;
+		TestCommandsGroupBox.TabStop = false;
+		TestCommandsGroupBox.Text = IntegrityGuard.rn(-1820129713);
 
-		UseMorphologicCoefficientsCheckBox.AutoSize = true;
-		UseMorphologicCoefficientsCheckBox.Location = new Point(20, 252);
-		UseMorphologicCoefficientsCheckBox.Name = IntegrityGuard.rn(-1820129686);
-		UseMorphologicCoefficientsCheckBox.Size = new Size(296, 17);
-		UseMorphologicCoefficientsCheckBox.TabIndex = 17;
-		UseMorphologicCoefficientsCheckBox.Text = IntegrityGuard.rn(-1820129787);
-		UseMorphologicCoefficientsCheckBox.UseVisualStyleBackColor = true;
+		UserConfirmCheckBox.AutoSize = true;
+		UserConfirmCheckBox.Location = new Point(20, 252);
+		UserConfirmCheckBox.Name = IntegrityGuard.rn(-1820129686);
+		UserConfirmCheckBox.Size = new Size(296, 17);
+		UserConfirmCheckBox.TabIndex = 17;
+		UserConfirmCheckBox.Text = IntegrityGuard.rn(-1820129787);
+		UserConfirmCheckBox.UseVisualStyleBackColor = true;
 
-		LoadTextureFileCheckBox.AutoSize = true;
-		LoadTextureFileCheckBox.Location = new Point(20, 212);
-		LoadTextureFileCheckBox.Name = IntegrityGuard.rn(-1820129600);
-		LoadTextureFileCheckBox.Size = new Size(15, 14);
-		LoadTextureFileCheckBox.TabIndex = 16;
-		LoadTextureFileCheckBox.UseVisualStyleBackColor = true;
+		EndCommandCheckBox.AutoSize = true;
+		EndCommandCheckBox.Location = new Point(20, 212);
+		EndCommandCheckBox.Name = IntegrityGuard.rn(-1820129600);
+		EndCommandCheckBox.Size = new Size(15, 14);
+		EndCommandCheckBox.TabIndex = 16;
+		EndCommandCheckBox.UseVisualStyleBackColor = true;
 
-		LoadPresetsCheckBox.AutoSize = true;
-		LoadPresetsCheckBox.Location = new Point(20, 174);
-		LoadPresetsCheckBox.Name = IntegrityGuard.rn(-1820129580);
-		LoadPresetsCheckBox.Size = new Size(15, 14);
-		LoadPresetsCheckBox.TabIndex = 15;
-		LoadPresetsCheckBox.UseVisualStyleBackColor = true;
+		ContrastOffCommandCheckBox.AutoSize = true;
+		ContrastOffCommandCheckBox.Location = new Point(20, 174);
+		ContrastOffCommandCheckBox.Name = IntegrityGuard.rn(-1820129580);
+		ContrastOffCommandCheckBox.Size = new Size(15, 14);
+		ContrastOffCommandCheckBox.TabIndex = 15;
+		ContrastOffCommandCheckBox.UseVisualStyleBackColor = true;
 
-		ScriptedColorChangeCheckBox.AutoSize = true;
-		ScriptedColorChangeCheckBox.Location = new Point(20, 134);
-		ScriptedColorChangeCheckBox.Name = IntegrityGuard.rn(-1820129552);
-		ScriptedColorChangeCheckBox.Size = new Size(15, 14);
-		ScriptedColorChangeCheckBox.TabIndex = 14;
-		ScriptedColorChangeCheckBox.UseVisualStyleBackColor = true;
+		ContrastOnCommandCheckBox.AutoSize = true;
+		ContrastOnCommandCheckBox.Location = new Point(20, 134);
+		ContrastOnCommandCheckBox.Name = IntegrityGuard.rn(-1820129552);
+		ContrastOnCommandCheckBox.Size = new Size(15, 14);
+		ContrastOnCommandCheckBox.TabIndex = 14;
+		ContrastOnCommandCheckBox.UseVisualStyleBackColor = true;
 
-		PackedOrInterleavedCheckBox.AutoSize = true;
-		PackedOrInterleavedCheckBox.Location = new Point(20, 95);
-		PackedOrInterleavedCheckBox.Name = IntegrityGuard.rn(-1820129651);
-		PackedOrInterleavedCheckBox.Size = new Size(15, 14);
-		PackedOrInterleavedCheckBox.TabIndex = 13;
-		PackedOrInterleavedCheckBox.UseVisualStyleBackColor = true;
+		StartCommandCheckBox.AutoSize = true;
+		StartCommandCheckBox.Location = new Point(20, 95);
+		StartCommandCheckBox.Name = IntegrityGuard.rn(-1820129651);
+		StartCommandCheckBox.Size = new Size(15, 14);
+		StartCommandCheckBox.TabIndex = 13;
+		StartCommandCheckBox.UseVisualStyleBackColor = true;
 
-		PresetsBrowseButton.Location = new Point(290, 209);
-		PresetsBrowseButton.Name = IntegrityGuard.rn(-1820129625);
-		PresetsBrowseButton.Size = new Size(27, 20);
-		PresetsBrowseButton.TabIndex = 12;
-		PresetsBrowseButton.Text = IntegrityGuard.rn(-1820129602);
-		PresetsBrowseButton.UseVisualStyleBackColor = true;
-		PresetsBrowseButton.Click += OnBrowseClick4;
+		EndCommandBrowseButton.Location = new Point(290, 209);
+		EndCommandBrowseButton.Name = IntegrityGuard.rn(-1820129625);
+		EndCommandBrowseButton.Size = new Size(27, 20);
+		EndCommandBrowseButton.TabIndex = 12;
+		EndCommandBrowseButton.Text = IntegrityGuard.rn(-1820129602);
+		EndCommandBrowseButton.UseVisualStyleBackColor = true;
+		EndCommandBrowseButton.Click += OnEndCommandBrowseClick;
 
-		PresetsTextBox.Location = new Point(39, 209);
-		PresetsTextBox.Name = IntegrityGuard.rn(-1820129980);
-		PresetsTextBox.Size = new Size(238, 20);
-		PresetsTextBox.TabIndex = 11;
+		EndCommandTextBox.Location = new Point(39, 209);
+		EndCommandTextBox.Name = IntegrityGuard.rn(-1820129980);
+		EndCommandTextBox.Size = new Size(238, 20);
+		EndCommandTextBox.TabIndex = 11;
 
-		PresetsLabel.AutoSize = true;
-		PresetsLabel.Location = new Point(15, 193);
-		PresetsLabel.Name = IntegrityGuard.rn(-1820129954);
-		PresetsLabel.Size = new Size(100, 13);
-		PresetsLabel.TabIndex = 10;
-		PresetsLabel.Text = IntegrityGuard.rn(-1820129943);
+		EndCommandLabel.AutoSize = true;
+		EndCommandLabel.Location = new Point(15, 193);
+		EndCommandLabel.Name = IntegrityGuard.rn(-1820129954);
+		EndCommandLabel.Size = new Size(100, 13);
+		EndCommandLabel.TabIndex = 10;
+		EndCommandLabel.Text = IntegrityGuard.rn(-1820129943);
 
-		CoefficientsBrowseButton.Location = new Point(290, 170);
-		CoefficientsBrowseButton.Name = IntegrityGuard.rn(-1820130043);
-		CoefficientsBrowseButton.Size = new Size(27, 20);
-		CoefficientsBrowseButton.TabIndex = 9;
-		CoefficientsBrowseButton.Text = IntegrityGuard.rn(-1820129602);
-		CoefficientsBrowseButton.UseVisualStyleBackColor = true;
-		CoefficientsBrowseButton.Click += OnBrowseClick3;
+		ContrastOffCommandBrowseButton.Location = new Point(290, 170);
+		ContrastOffCommandBrowseButton.Name = IntegrityGuard.rn(-1820130043);
+		ContrastOffCommandBrowseButton.Size = new Size(27, 20);
+		ContrastOffCommandBrowseButton.TabIndex = 9;
+		ContrastOffCommandBrowseButton.Text = IntegrityGuard.rn(-1820129602);
+		ContrastOffCommandBrowseButton.UseVisualStyleBackColor = true;
+		ContrastOffCommandBrowseButton.Click += OnContrastOffCommandBrowseClick;
 
-		CoefficientsTextBox.Location = new Point(39, 170);
-		CoefficientsTextBox.Name = IntegrityGuard.rn(-1820130016);
-		CoefficientsTextBox.Size = new Size(238, 20);
-		CoefficientsTextBox.TabIndex = 8;
+		ContrastOffCommandTextBox.Location = new Point(39, 170);
+		ContrastOffCommandTextBox.Name = IntegrityGuard.rn(-1820130016);
+		ContrastOffCommandTextBox.Size = new Size(238, 20);
+		ContrastOffCommandTextBox.TabIndex = 8;
 
-		CoefficientsLabel.AutoSize = true;
-		CoefficientsLabel.Location = new Point(15, 154);
-		CoefficientsLabel.Name = IntegrityGuard.rn(-1820129986);
-		CoefficientsLabel.Size = new Size(181, 13);
-		CoefficientsLabel.TabIndex = 7;
-		CoefficientsLabel.Text = IntegrityGuard.rn(-1820129847);
+		ContrastOffCommandLabel.AutoSize = true;
+		ContrastOffCommandLabel.Location = new Point(15, 154);
+		ContrastOffCommandLabel.Name = IntegrityGuard.rn(-1820129986);
+		ContrastOffCommandLabel.Size = new Size(181, 13);
+		ContrastOffCommandLabel.TabIndex = 7;
+		ContrastOffCommandLabel.Text = IntegrityGuard.rn(-1820129847);
 
-		EdgeDetectionBrowseButton.Location = new Point(290, 131);
-		EdgeDetectionBrowseButton.Name = IntegrityGuard.rn(-1820129802);
-		EdgeDetectionBrowseButton.Size = new Size(27, 20);
-		EdgeDetectionBrowseButton.TabIndex = 6;
-		EdgeDetectionBrowseButton.Text = IntegrityGuard.rn(-1820129602);
-		EdgeDetectionBrowseButton.UseVisualStyleBackColor = true;
-		EdgeDetectionBrowseButton.Click += OnBrowseClick2;
+		ContrastOnCommandBrowseButton.Location = new Point(290, 131);
+		ContrastOnCommandBrowseButton.Name = IntegrityGuard.rn(-1820129802);
+		ContrastOnCommandBrowseButton.Size = new Size(27, 20);
+		ContrastOnCommandBrowseButton.TabIndex = 6;
+		ContrastOnCommandBrowseButton.Text = IntegrityGuard.rn(-1820129602);
+		ContrastOnCommandBrowseButton.UseVisualStyleBackColor = true;
+		ContrastOnCommandBrowseButton.Click += OnContrastOnCommandBrowseClick;
 
-		EdgeDetectionPixelShaderTextBox.Location = new Point(41, 131);
-		EdgeDetectionPixelShaderTextBox.Name = IntegrityGuard.rn(-1820129902);
-		EdgeDetectionPixelShaderTextBox.Size = new Size(238, 20);
-		EdgeDetectionPixelShaderTextBox.TabIndex = 5;
+		ContrastOnCommandTextBox.Location = new Point(41, 131);
+		ContrastOnCommandTextBox.Name = IntegrityGuard.rn(-1820129902);
+		ContrastOnCommandTextBox.Size = new Size(238, 20);
+		ContrastOnCommandTextBox.TabIndex = 5;
 
-		EdgeDetectionLabel.AutoSize = true;
-		EdgeDetectionLabel.Location = new Point(15, 115);
-		EdgeDetectionLabel.Name = IntegrityGuard.rn(-1820116481);
-		EdgeDetectionLabel.Size = new Size(177, 13);
-		EdgeDetectionLabel.TabIndex = 4;
-		EdgeDetectionLabel.Text = IntegrityGuard.rn(-1820129879);
+		ContrastOnCommandLabel.AutoSize = true;
+		ContrastOnCommandLabel.Location = new Point(15, 115);
+		ContrastOnCommandLabel.Name = IntegrityGuard.rn(-1820116481);
+		ContrastOnCommandLabel.Size = new Size(177, 13);
+		ContrastOnCommandLabel.TabIndex = 4;
+		ContrastOnCommandLabel.Text = IntegrityGuard.rn(-1820129879);
 
-		HeightMapBrowseButton.Location = new Point(290, 91);
-		HeightMapBrowseButton.Name = IntegrityGuard.rn(-1820130217);
-		HeightMapBrowseButton.Size = new Size(27, 20);
-		HeightMapBrowseButton.TabIndex = 3;
-		HeightMapBrowseButton.Text = IntegrityGuard.rn(-1820129602);
-		HeightMapBrowseButton.UseVisualStyleBackColor = true;
-		HeightMapBrowseButton.Click += OnBrowseClick;
+		StartCommandBrowseButton.Location = new Point(290, 91);
+		StartCommandBrowseButton.Name = IntegrityGuard.rn(-1820130217);
+		StartCommandBrowseButton.Size = new Size(27, 20);
+		StartCommandBrowseButton.TabIndex = 3;
+		StartCommandBrowseButton.Text = IntegrityGuard.rn(-1820129602);
+		StartCommandBrowseButton.UseVisualStyleBackColor = true;
+		StartCommandBrowseButton.Click += OnStartCommandBrowseClick;
 
-		HeightMapTextBox.Location = new Point(39, 92);
-		HeightMapTextBox.Name = IntegrityGuard.rn(-1820130196);
-		HeightMapTextBox.Size = new Size(238, 20);
-		HeightMapTextBox.TabIndex = 2;
+		StartCommandTextBox.Location = new Point(39, 92);
+		StartCommandTextBox.Name = IntegrityGuard.rn(-1820130196);
+		StartCommandTextBox.Size = new Size(238, 20);
+		StartCommandTextBox.TabIndex = 2;
 
-		HeightMapLabel.AutoSize = true;
-		HeightMapLabel.Location = new Point(15, 76);
-		HeightMapLabel.Name = IntegrityGuard.rn(-1820130300);
-		HeightMapLabel.Size = new Size(128, 13);
-		HeightMapLabel.TabIndex = 1;
-		HeightMapLabel.Text = IntegrityGuard.rn(-1820130281);
+		StartCommandLabel.AutoSize = true;
+		StartCommandLabel.Location = new Point(15, 76);
+		StartCommandLabel.Name = IntegrityGuard.rn(-1820130300);
+		StartCommandLabel.Size = new Size(128, 13);
+		StartCommandLabel.TabIndex = 1;
+		StartCommandLabel.Text = IntegrityGuard.rn(-1820130281);
 
 		DescriptionLabel.Location = new Point(15, 26);
 		DescriptionLabel.Name = IntegrityGuard.rn(-1820130563);
@@ -488,52 +485,52 @@ public sealed class SettingsForm : Form
 		DescriptionLabel.TabIndex = 0;
 		DescriptionLabel.Text = IntegrityGuard.rn(-1820130251);
 
-		OutputGroupBox.Controls.Add(ShowNameOfGroupCheckBox);
-		OutputGroupBox.Controls.Add(TextureFileLabel);
-		OutputGroupBox.Controls.Add(TextureFileBrowseButton);
-		OutputGroupBox.Controls.Add(TextureFileTextBox);
-		OutputGroupBox.Location = new Point(13, 100);
-		OutputGroupBox.Name = IntegrityGuard.rn(-1820130138);
-		OutputGroupBox.Size = new Size(338, 159);
-		OutputGroupBox.TabIndex = 52;
-		OutputGroupBox.TabStop = false;
-		OutputGroupBox.Text = IntegrityGuard.rn(-1820130122);
+		LoggingGroupBox.Controls.Add(LoggingCheckBox);
+		LoggingGroupBox.Controls.Add(LoggingPathLabel);
+		LoggingGroupBox.Controls.Add(LoggingPathBrowseButton);
+		LoggingGroupBox.Controls.Add(LoggingPathTextBox);
+		LoggingGroupBox.Location = new Point(13, 100);
+		LoggingGroupBox.Name = IntegrityGuard.rn(-1820130138);
+		LoggingGroupBox.Size = new Size(338, 159);
+		LoggingGroupBox.TabIndex = 52;
+		LoggingGroupBox.TabStop = false;
+		LoggingGroupBox.Text = IntegrityGuard.rn(-1820130122);
 
-		ShowNameOfGroupCheckBox.AutoSize = true;
-		ShowNameOfGroupCheckBox.Location = new Point(17, 27);
-		ShowNameOfGroupCheckBox.Name = IntegrityGuard.rn(-1820128437);
-		ShowNameOfGroupCheckBox.Size = new Size(100, 17);
-		ShowNameOfGroupCheckBox.TabIndex = 14;
-		ShowNameOfGroupCheckBox.Text = IntegrityGuard.rn(-1820128413);
-		ShowNameOfGroupCheckBox.UseVisualStyleBackColor = true;
+		LoggingCheckBox.AutoSize = true;
+		LoggingCheckBox.Location = new Point(17, 27);
+		LoggingCheckBox.Name = IntegrityGuard.rn(-1820128437);
+		LoggingCheckBox.Size = new Size(100, 17);
+		LoggingCheckBox.TabIndex = 14;
+		LoggingCheckBox.Text = IntegrityGuard.rn(-1820128413);
+		LoggingCheckBox.UseVisualStyleBackColor = true;
 
-		TextureFileLabel.AutoSize = true;
-		TextureFileLabel.Location = new Point(14, 66);
-		TextureFileLabel.Name = IntegrityGuard.rn(-1820128394);
-		TextureFileLabel.Size = new Size(111, 13);
-		TextureFileLabel.TabIndex = 6;
-		TextureFileLabel.Text = IntegrityGuard.rn(-1820128511);
+		LoggingPathLabel.AutoSize = true;
+		LoggingPathLabel.Location = new Point(14, 66);
+		LoggingPathLabel.Name = IntegrityGuard.rn(-1820128394);
+		LoggingPathLabel.Size = new Size(111, 13);
+		LoggingPathLabel.TabIndex = 6;
+		LoggingPathLabel.Text = IntegrityGuard.rn(-1820128511);
 
-		TextureFileBrowseButton.Location = new Point(270, 81);
-		TextureFileBrowseButton.Name = IntegrityGuard.rn(-1820128477);
-		TextureFileBrowseButton.Size = new Size(27, 20);
-		TextureFileBrowseButton.TabIndex = 5;
-		TextureFileBrowseButton.Text = IntegrityGuard.rn(-1820129602);
-		TextureFileBrowseButton.UseVisualStyleBackColor = true;
-		TextureFileBrowseButton.Click += OnBrowseClick5;
+		LoggingPathBrowseButton.Location = new Point(270, 81);
+		LoggingPathBrowseButton.Name = IntegrityGuard.rn(-1820128477);
+		LoggingPathBrowseButton.Size = new Size(27, 20);
+		LoggingPathBrowseButton.TabIndex = 5;
+		LoggingPathBrowseButton.Text = IntegrityGuard.rn(-1820129602);
+		LoggingPathBrowseButton.UseVisualStyleBackColor = true;
+		LoggingPathBrowseButton.Click += OnLoggingPathBrowseClick;
 
-		TextureFileTextBox.Location = new Point(19, 82);
-		TextureFileTextBox.Name = IntegrityGuard.rn(-1820128454);
-		TextureFileTextBox.ReadOnly = true;
-		TextureFileTextBox.Size = new Size(238, 20);
-		TextureFileTextBox.TabIndex = 4;
+		LoggingPathTextBox.Location = new Point(19, 82);
+		LoggingPathTextBox.Name = IntegrityGuard.rn(-1820128454);
+		LoggingPathTextBox.ReadOnly = true;
+		LoggingPathTextBox.Size = new Size(238, 20);
+		LoggingPathTextBox.TabIndex = 4;
 
 		AutoScaleDimensions = new SizeF(6F, 13F);
 		AutoScaleMode = AutoScaleMode.Font;
 		ClientSize = new Size(709, 347);
-		Controls.Add(OutputGroupBox);
-		Controls.Add(FilesGroupBox);
-		Controls.Add(SimulationGroupBox);
+		Controls.Add(LoggingGroupBox);
+		Controls.Add(TestCommandsGroupBox);
+		Controls.Add(CaptureGroupBox);
 		Controls.Add(CloseButton);
 		Controls.Add(OkayButton);
 		FormBorderStyle = FormBorderStyle.FixedDialog;
@@ -544,13 +541,13 @@ public sealed class SettingsForm : Form
 		StartPosition = FormStartPosition.CenterParent;
 		Text = IntegrityGuard.rn(-1820128291);
 		Load += OnLoad;
-		SimulationGroupBox.ResumeLayout(false);
-		SimulationGroupBox.PerformLayout();
-		((System.ComponentModel.ISupportInitialize)FPSNumericUpDown).EndInit();
-		FilesGroupBox.ResumeLayout(false);
-		FilesGroupBox.PerformLayout();
-		OutputGroupBox.ResumeLayout(false);
-		OutputGroupBox.PerformLayout();
+		CaptureGroupBox.ResumeLayout(false);
+		CaptureGroupBox.PerformLayout();
+		((System.ComponentModel.ISupportInitialize)CaptureTimeoutNumericUpDown).EndInit();
+		TestCommandsGroupBox.ResumeLayout(false);
+		TestCommandsGroupBox.PerformLayout();
+		LoggingGroupBox.ResumeLayout(false);
+		LoggingGroupBox.PerformLayout();
 		ResumeLayout(false);
 	}
 }

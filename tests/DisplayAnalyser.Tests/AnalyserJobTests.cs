@@ -269,8 +269,8 @@ namespace DisplayAnalyser.Tests
                     ui.Answer = f =>
                     {
                         if (!(f is SettingsForm)) return false;
-                        Reflect.Get<NumericUpDown>(f, "FPSNumericUpDown").Value = 1500;
-                        Reflect.Get<RadioButton>(f, scientific ? "ColorPowerSimModeRadioButton" : "DisplaySimModeRadioButton").Checked = true;
+                        Reflect.Get<NumericUpDown>(f, "CaptureTimeoutNumericUpDown").Value = 1500;
+                        Reflect.Get<RadioButton>(f, scientific ? "ScientificRadioButton" : "EngineeringRadioButton").Checked = true;
                         Reflect.Get<Button>(f, "OkayButton").PerformClick();
                         return true;
                     };
