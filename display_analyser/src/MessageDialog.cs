@@ -8,10 +8,9 @@ internal sealed class MessageDialog
 {
 	System.Windows.Forms.Form form = null;
 	/// <summary>
-	/// Despite its name, this value is used as the client width: text wraps at height - 40 and the
-	/// button is centred on height / 2.
+	/// The client width: text wraps at width - 40 and the button is centred on width / 2.
 	/// </summary>
-	readonly int height;
+	readonly int width;
 	readonly string caption = string.Empty;
 	readonly string message = string.Empty;
 	readonly string details = string.Empty;
@@ -19,7 +18,7 @@ internal sealed class MessageDialog
 	/// <summary>
 	/// Default constructor that specifies the caption, message, and details of a custom message box.
 	///</summary>
-	public MessageDialog(int height, string caption, string message, string details)
+	public MessageDialog(int width, string caption, string message, string details)
 	{
 		this.caption = caption;
 		this.message = message;
@@ -27,7 +26,7 @@ internal sealed class MessageDialog
 		form = new System.Windows.Forms.Form();
 		form.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
 		form.Paint += new PaintEventHandler(OnDialogPaint);
-		this.height = height;
+		this.width = width;
 	}
 
 	// Draws the message and details, and adds the close button on the first paint.
@@ -39,15 +38,15 @@ internal sealed class MessageDialog
 		g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.AntiAliasGridFit;
 		System.Drawing.Font f = form.Font;
 		var brush = new System.Drawing.SolidBrush(System.Drawing.SystemColors.ControlText);
-		SizeF size = g.MeasureString(message, f, height - 40);
-		g.DrawString(message, f, brush, new RectangleF(20, pos, height - 40, (int)size.Height));
-		// pos is the next free y, with a 10-pixel gap after each block. For example, with height
+		SizeF size = g.MeasureString(message, f, width - 40);
+		g.DrawString(message, f, brush, new RectangleF(20, pos, width - 40, (int)size.Height));
+		// pos is the next free y, with a 10-pixel gap after each block. For example, with width
 		// 400, a 30-high message and a 45-high details block, the details start at 60, the button
 		// at 115, and the client area becomes 400x161.
 		pos += ((int)size.Height) + 10;
 		f = new Font(IntegrityGuard.rn(-1820122886), form.Font.Size, FontStyle.Regular);
-		size = g.MeasureString(details, f, height - 40);
-		g.DrawString(details, f, brush, new RectangleF(20, pos, height - 40, (int)size.Height));
+		size = g.MeasureString(details, f, width - 40);
+		g.DrawString(details, f, brush, new RectangleF(20, pos, width - 40, (int)size.Height));
 		pos += ((int)size.Height) + 10;
 		// Setting ClientSize and adding a control cause further paints. The flag makes the button
 		// and size get set only once, and later paints only redraw the text.
@@ -56,7 +55,7 @@ internal sealed class MessageDialog
 			var closeButton = new Button();
 			closeButton.Font = form.Font;
 			closeButton.Size = new Size(50, 26);
-			closeButton.Location = new Point((height / 2) - (closeButton.Width / 2), pos);
+			closeButton.Location = new Point((width / 2) - (closeButton.Width / 2), pos);
 			closeButton.Text = IntegrityGuard.rn(-1820123000);
 			closeButton.Visible = true;
 			// ShowDialog removes the control box, so this button, or Enter through AcceptButton,
@@ -65,7 +64,7 @@ internal sealed class MessageDialog
 			pos = closeButton.Top + closeButton.Height + 20;
 			closeButton.Focus();
 			form.Text = caption;
-			form.ClientSize = new Size(height, pos);
+			form.ClientSize = new Size(width, pos);
 			form.Controls.Add(closeButton);
 			form.AcceptButton = closeButton;
 			buttons = false;
