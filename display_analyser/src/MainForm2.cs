@@ -830,7 +830,7 @@ public sealed partial class MainForm2 : Form
                 {
                     // With several devices, the chosen index is read from SelectedDevice after the
                     // dialog closes; with one device, index 0 is used.
-                    selected = (int)SharedState.SelectedDevice;
+                    selected = SharedState.SelectedDevice;
                 }
             }
 
@@ -1773,7 +1773,7 @@ public sealed partial class MainForm2 : Form
             for (int i = 0; i < array.Count(); i++)
             {
                 string text = array[i];
-                string text2 = string.Empty;
+                string arguments = string.Empty;
                 // Quoted form: an odd quote count is rejected. Otherwise the text is split on
                 // quotes with empty parts dropped; the first part is the program and the rest are
                 // joined with spaces. Example: "a b.exe" -x gives the program a b.exe and the
@@ -1789,7 +1789,7 @@ public sealed partial class MainForm2 : Form
                     List<string> list = text.Split(new char[] { '"' }, StringSplitOptions.RemoveEmptyEntries).ToList();
                     text = list[0];
                     list.RemoveAt(0);
-                    text2 = string.Join(" ", list.ToArray());
+                    arguments = string.Join(" ", list.ToArray());
                 }
                 else
                 {
@@ -1799,7 +1799,7 @@ public sealed partial class MainForm2 : Form
                     int spaceIndex = text.IndexOf(' ');
                     if (spaceIndex != -1)
                     {
-                        text2 = text.Substring(spaceIndex + 1);
+                        arguments = text.Substring(spaceIndex + 1);
                         text = text.Substring(0, spaceIndex);
                     }
                 }
@@ -1814,7 +1814,7 @@ public sealed partial class MainForm2 : Form
 
                     try
                     {
-                        Process.Start(text, text2);
+                        Process.Start(text, arguments);
                     }
                     catch
                     {
@@ -2050,44 +2050,44 @@ public sealed partial class MainForm2 : Form
                 streamWriter.WriteLine(string.Join(",", list.ToArray()));
                 for (int row = 0; row < table.RowCount; row++)
                 {
-                    List<string> list2 = new List<string>();
-                    list2.Add((row + 1).ToString());
+                    List<string> fields = new List<string>();
+                    fields.Add((row + 1).ToString());
                     if (table.Columns["Gamma"].Visible)
                     {
-                        list2.Add(table.Rows[row].Cells[(int)columnIndex["Gamma"]].Value.ToString().Replace(',', '.'));
+                        fields.Add(table.Rows[row].Cells[(int)columnIndex["Gamma"]].Value.ToString().Replace(',', '.'));
                     }
 
                     if (table.Columns["CCT"].Visible)
                     {
-                        list2.Add(table.Rows[row].Cells[(int)columnIndex["CCT"]].Value.ToString().Replace(',', '.'));
+                        fields.Add(table.Rows[row].Cells[(int)columnIndex["CCT"]].Value.ToString().Replace(',', '.'));
                     }
 
                     double value;
                     if (table.Columns["Mode"].Visible)
                     {
                         value = SharedState.ParseNumericStrWithUnits(table.Rows[row].Cells[(int)columnIndex["Mode"]].Value.ToString());
-                        list2.Add(value.ToString().Replace(',', '.'));
+                        fields.Add(value.ToString().Replace(',', '.'));
                     }
 
                     if (table.Columns["GUID"].Visible)
                     {
                         value = SharedState.ParseNumericStrWithUnits(table.Rows[row].Cells[(int)columnIndex["GUID"]].Value.ToString());
-                        list2.Add(value.ToString().Replace(',', '.'));
+                        fields.Add(value.ToString().Replace(',', '.'));
                     }
 
                     if (table.Columns["wx-wy"].Visible)
                     {
                         value = SharedState.ParseNumericStrWithUnits(table.Rows[row].Cells[(int)columnIndex["wx-wy"]].Value.ToString());
-                        list2.Add(value.ToString().Replace(',', '.'));
+                        fields.Add(value.ToString().Replace(',', '.'));
                     }
 
                     if (table.Columns["duv"].Visible)
                     {
                         value = SharedState.ParseNumericStrWithUnits(table.Rows[row].Cells[(int)columnIndex["duv"]].Value.ToString());
-                        list2.Add(value.ToString().Replace(',', '.'));
+                        fields.Add(value.ToString().Replace(',', '.'));
                     }
 
-                    streamWriter.WriteLine(string.Join(",", list2.ToArray()));
+                    streamWriter.WriteLine(string.Join(",", fields.ToArray()));
                 }
             }
         }
@@ -2359,11 +2359,7 @@ public sealed partial class MainForm2 : Form
         }
 
         buttonBounds = lvButton.ButtonBounds;
-        int left = buttonBounds.Left;
-        buttonBounds = lvButton.ButtonBounds;
-        int top = buttonBounds.Top;
-        buttonBounds = lvButton.ButtonBounds;
-        Point location = new Point(left, top + buttonBounds.Height);
+        Point location = new Point(buttonBounds.Left, buttonBounds.Top + buttonBounds.Height);
         lvButton.DropDown.Show(toolbar.PointToScreen(location));
     }
 

@@ -57,7 +57,7 @@ public sealed class SettingsForm : Form
 	{
 		// The control's range is 1 to 20000, and NumericUpDown throws ArgumentOutOfRangeException
 		// for a value outside it, so CaptureTimeout must already be in range.
-		CaptureTimeoutNumericUpDown.Value = (decimal)SharedState.CaptureTimeout;
+		CaptureTimeoutNumericUpDown.Value = SharedState.CaptureTimeout;
 		// If Mode is neither value, both buttons stay unchecked. Saving then stores COLORPOWER,
 		// because only DISPLAY is tested.
 		EngineeringRadioButton.Checked = (SharedState.Mode == SharedState.DisplayMode.DISPLAY ? true : false);

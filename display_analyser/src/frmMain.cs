@@ -810,7 +810,7 @@ try
 
                 // FormResponse is the position in the filtered list shown in the dialog. With a
                 // single device, index 0 is used with no dialog.
-                connType = (int)Global.FormResponse;
+                connType = Global.FormResponse;
             }
 
             Global.Dev_ResponseFormat = Global.AvailableDevices[connType].ResponseFormat;
