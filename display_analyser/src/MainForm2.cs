@@ -393,8 +393,8 @@ public sealed partial class MainForm2 : Form
         double sumXSquares = 0.0;
         double sumYSquares = 0.0;
         double sumLuminanceSquares = 0.0;
-        // The start values make the first luminance replace the minimum. The maximum starts at 0, so
-        // with no positive luminance it stays 0 and the ratio row gets the placeholder.
+        // The start values make the first luminance replace the minimum. The maximum starts at 0,
+        // so with no positive luminance it stays 0 and the ratio row gets the placeholder.
         double minLuminance = 9E+99;
         double maxLuminance = 0.0;
         int count = 0;

@@ -357,16 +357,16 @@ try
                         }
 
                         if (CaptureContrast(ref this.progressBar1, true) == false) goto CaptureComplete;
-                        for (int zf = 0; zf < Global.Dev_nFibers; zf++)
+                        for (int k = 0; k < Global.Dev_nFibers; k++)
                         {
                             // The row indices of Grid_ErrorFlag and GridData follow fibre order k,
                             // and the column indices follow the grid column position. Column 0 is
                             // the fibre number.
-                            Grid_ErrorFlag[zf, (int)this.GridIndices["colContrastLow"]] = (LAData_RGBi[zf].isUnderrange || LAData_RGBi[zf].isOverrange);
+                            Grid_ErrorFlag[k, (int)this.GridIndices["colContrastLow"]] = (LAData_RGBi[k].isUnderrange || LAData_RGBi[k].isOverrange);
                             // GridData is indexed here by DisplayIndex and elsewhere by column
                             // Index from GridIndices. The two agree only while the columns keep
                             // their creation order.
-                            GridData[zf, dataGridView1.Columns["colContrastLow"].DisplayIndex] = LAData_RGBi[zf].Luminance + " " + LAData_RGBi[zf].LuminanceUnits;
+                            GridData[k, dataGridView1.Columns["colContrastLow"].DisplayIndex] = LAData_RGBi[k].Luminance + " " + LAData_RGBi[k].LuminanceUnits;
                         }
                         this.progressBar1.Value += 1;
 
@@ -376,25 +376,25 @@ try
                         }
 
                         if (CaptureContrast(ref this.progressBar1, false) == false) goto CaptureComplete;
-                        for (int zf = 0; zf < Global.Dev_nFibers; zf++)
+                        for (int k = 0; k < Global.Dev_nFibers; k++)
                         {
-                            Grid_ErrorFlag[zf, (int)this.GridIndices["colContrastHigh"]] = (LAData_RGBi[zf].isUnderrange || LAData_RGBi[zf].isOverrange);
-                            GridData[zf, dataGridView1.Columns["colContrastHigh"].DisplayIndex] = LAData_RGBi[zf].Luminance + " " + LAData_RGBi[zf].LuminanceUnits;
+                            Grid_ErrorFlag[k, (int)this.GridIndices["colContrastHigh"]] = (LAData_RGBi[k].isUnderrange || LAData_RGBi[k].isOverrange);
+                            GridData[k, dataGridView1.Columns["colContrastHigh"].DisplayIndex] = LAData_RGBi[k].Luminance + " " + LAData_RGBi[k].LuminanceUnits;
                         }
                         this.progressBar1.Value += 1;
 
-                        for (int zf = 0; zf < Global.Dev_nFibers; zf++)
+                        for (int k = 0; k < Global.Dev_nFibers; k++)
                         {
                             // The device keeps both contrast captures and computes the ratio
                             // itself. Its reply is stored as text, unparsed.
-                            if (Global.SendCommand(ref Global.Comm, "GETCONTRASTRATIO" + (zf + 1).ToString("00"), ref StrResponse, 100) == false)
+                            if (Global.SendCommand(ref Global.Comm, "GETCONTRASTRATIO" + (k + 1).ToString("00"), ref StrResponse, 100) == false)
                             {
                                 MessageBox.Show( "Unable to send command GETCONTRASTRATIO", "Communication error", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                                 goto CaptureComplete;
                             }
                             // The ratio has no error flag of its own, so it is never painted red
                             // by CellFormatting.
-                            GridData[zf, dataGridView1.Columns["colContrastRatio"].DisplayIndex] = StrResponse;
+                            GridData[k, dataGridView1.Columns["colContrastRatio"].DisplayIndex] = StrResponse;
                         }
                     }
                     else
